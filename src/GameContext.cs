@@ -1,0 +1,40 @@
+using UnityEngine;
+
+public class GameContext : MonoBehaviour
+{
+    public static GameContext gameContext;
+    public PlayShare[] prefabs;
+    public GameObject[] ais;
+
+    private void Awake()
+    {
+        // A second GameContext, for example from a reloaded scene, destroys itself, so the
+        // managers below are built only once.
+        if ((bool) GameContext.gameContext)
+        {
+            Object.Destroy((Object) this.gameObject);
+        }
+        else
+        {
+            Object.DontDestroyOnLoad((Object) this.gameObject);
+            // -1 is SleepTimeout.NeverSleep, which keeps the screen on during play.
+            Screen.sleepTimeout = -1;
+            Application.targetFrameRate = 40;
+            GameContext.gameContext = this;
+            AppManager.SetPackage("com.overtake.racing.tarffic.car.sun");
+
+            GameInterface gameInterface = new GameInterfaceImp();
+            gameInterface.SetInterface(gameInterface);
+
+            new GameDataGet();
+            // CarManager is sized by the number of car prefabs.
+            new CarManager(GameContext.gameContext.prefabs.Length);
+            new PlayerManager();
+            new SetManager();
+            new MapManager();
+            new GameMgr();
+            new ResManager();
+            Time.timeScale = 1f;
+        }
+    }
+}

@@ -1,0 +1,41 @@
+using DG.Tweening;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+using DG.Tweening;
+
+public class TipViewPresenter : MonoBehaviour
+    {
+    public GameObject UIGameObject;
+    public static TipViewPresenter Instance;
+
+    public Text txtMessage;
+
+    /// <summary>
+    /// Instance is set only here, not in Awake, so Init must run before any caller uses Instance.
+    /// </summary>
+    public void Init()
+    {
+        Instance = this;
+    }
+
+    /// <summary>
+    /// show message
+    /// </summary>
+    public void UpdateTipMessage(string message)
+    {
+        UIAnimation.Instance.TipViewAni(UIGameObject.GetComponent<RectTransform>());
+        txtMessage.text = message;
+        //图片消失代码
+        UIGameObject.SetActive(true);
+        // Invoke finds Hide by name, so renaming Hide breaks this silently. A second tip within
+        // 0.5 s is hidden early by the first call's pending Hide.
+        Invoke("Hide", 0.5f); 
+    }
+    private void Hide()
+    {
+        UIGameObject.SetActive(false);
+    }
+}
