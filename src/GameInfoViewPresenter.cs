@@ -51,12 +51,9 @@ public class GameInfoViewPresenter : PanelBase<GameInfoViewPresenter>
     {
         UIGameObject.SetActive(true);
     }
-    /// <summary>
-    /// This sets the panel active rather than inactive, so calling it leaves the display visible.
-    /// </summary>
     public void HidePanel()
     {
-        UIGameObject.SetActive(true);
+        UIGameObject.SetActive(false);
     }
 
     public void ShowPass(bool isRight){

@@ -61,9 +61,9 @@ public class GameMgr
         isProp = false;
         isDis = false;
         isMiss = false;
-        // Only CLASSIC maps set a mission target. The three flags are cleared first so a previous
+        // Only CAREER maps set a mission target. The three flags are cleared first so a previous
         // map's mission type never carries over.
-        if (MapManager.Instance.currentMap.gameMode == GameMode.CLASSIC)
+        if (MapManager.Instance.currentMap.gameMode == GameMode.CAREER)
         {
             switch (MapManager.Instance.currentMap.gameType)
             {
@@ -344,9 +344,9 @@ public class GameMgr
     public void ShowPass(float x)
     {
         miss++;
-        if (MapManager.Instance.currentMap.gameMode == GameMode.CLASSIC || MapManager.Instance.currentMap.gameMode == GameMode.TIME)
+        if (MapManager.Instance.currentMap.gameMode == GameMode.CAREER || MapManager.Instance.currentMap.gameMode == GameMode.TIME)
         {
-            // In CLASSIC and TIME each near-miss delays the next countdown tick by 0.15 s.
+            // In CAREER and TIME each near-miss delays the next countdown tick by 0.15 s.
             timer += 0.15f;
             if (x > lineCarControl.transform.position.x)
             {
@@ -373,7 +373,7 @@ public class GameMgr
     /// </summary>
     public void UpdateTime()
     {
-        // passTime counts down one per second in CLASSIC and TIME. ENDLESS has no clock.
+        // passTime counts down one per second in CAREER and TIME. ENDLESS has no clock.
         if (MapManager.Instance.currentMap.gameMode == GameMode.ENDLESS)
         {
             return;
@@ -389,12 +389,12 @@ public class GameMgr
                 // drift with frame time.
                 timer++;
                 GameInfoViewPresenter.Instance.UpdateTime(passTime);
-                // breforeTen makes the ten-second warning fire once per run, and only CLASSIC
+                // breforeTen makes the ten-second warning fire once per run, and only CAREER
                 // plays it.
                 if (passTime <= 10 && breforeTen)
                 {
                     breforeTen = false;
-                    if (MapManager.Instance.currentMap.gameMode == GameMode.CLASSIC)
+                    if (MapManager.Instance.currentMap.gameMode == GameMode.CAREER)
                     {
                         GamePlay.Instance.countDown.Play();
                         if (!GameInfoViewPresenter.Instance.cs.enabled)
@@ -799,9 +799,9 @@ public class GameMgr
 
         GameContext.gameContext.StartCoroutine(ShowWin());
 
-        // Only CLASSIC unlocks the next map and makes it current. The last map in the list has no
+        // Only CAREER unlocks the next map and makes it current. The last map in the list has no
         // successor.
-        if (MapManager.Instance.currentMap.gameMode == GameMode.CLASSIC)
+        if (MapManager.Instance.currentMap.gameMode == GameMode.CAREER)
         {
             if (MapManager.Instance.currentMap.Id < MapManager.Instance.mapList.Count - 1)
             {
@@ -977,12 +977,20 @@ public class GameMgr
                 UpPlayerLevel();
             }
 
-            if (score > PlayerManager.Instance.player.TimeOneScore)
+            if (MapManager.Instance.currentMap.gameWay == GameWay.One)
             {
-                PlayerManager.Instance.player.TimeOneScore = score;
+                if (score > PlayerManager.Instance.player.TimeOneScore)
+                {
+                    PlayerManager.Instance.player.TimeOneScore = score;
+                }
             }
-
-            
+            else if (MapManager.Instance.currentMap.gameWay == GameWay.Two)
+            {
+                if (score > PlayerManager.Instance.player.TimeTwoScore)
+                {
+                    PlayerManager.Instance.player.TimeTwoScore = score;
+                }
+            }
         }
 
 
@@ -1119,7 +1127,7 @@ public class GameMgr
     /// <summary>
     /// 当前地图记录
     /// </summary>
-    private void InitIndex()
+    public void InitIndex()
     {
         // Leaves currentMap at the highest-index unlocked map.
         for (int i = 0; i < mapList.Count; i++)

@@ -161,6 +161,7 @@ public class LineCarControl : MonoBehaviour
         lineCarAudio = GetComponent<LineCarAudio>();
         //获取手扶摆动脚本
         handAniController = GetComponent<HandAniController>();
+        tsf = GetComponentInChildren<TriggerStarFont>();
         //速度指针参数
         speedPointerAngleZ = speedPointer.localEulerAngles.z;
         //添加

@@ -2,7 +2,6 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
-using utils;
 
 
 /// <summary>
@@ -188,6 +187,11 @@ public class MapViewPresenter : PanelBase<MapViewPresenter>
     void OnBtnSelectedGAMEMODE(int i)
     {
         SoundManager.Instance.PlayAudio("click");
+        // Career plays the highest open mission; the other modes play MapManager's Temp map.
+        if ((GameMode)i == GameMode.CAREER)
+            MapManager.Instance.InitIndex();
+        else
+            MapManager.Instance.currentMap = MapManager.Instance.Temp;
         MapManager.Instance.currentMap.gameMode = (GameMode)i;
         ShowSelectByMode();
     }
@@ -403,9 +407,9 @@ public class MapViewPresenter : PanelBase<MapViewPresenter>
         }
 
         btnSecne0.transform.Find("SceneName").GetComponent<Text>().text = SceneName[0];
-        btnSecne1.transform.Find("SceneName").GetComponent<Text>().text= SceneName[0];
-        btnSecne2.transform.Find("SceneName").GetComponent<Text>().text= SceneName[0];
-        btnSecne3.transform.Find("SceneName").GetComponent<Text>().text = SceneName[0];
+        btnSecne1.transform.Find("SceneName").GetComponent<Text>().text= SceneName[1];
+        btnSecne2.transform.Find("SceneName").GetComponent<Text>().text= SceneName[2];
+        btnSecne3.transform.Find("SceneName").GetComponent<Text>().text = SceneName[3];
     }
 
     public void ShowPanel()
@@ -466,7 +470,7 @@ public class MapViewPresenter : PanelBase<MapViewPresenter>
         // The vertical gap between the panel root and the selected entry. The container is shifted
         // by this amount so the selected map lines up with the panel root.
         float dis = UIGameObject.transform.position.y - imgSelected.gameObject.transform.parent.transform.position.y;
-        mapContatiner.transform.position = mapContatiner.transform.position - new Vector3(0, dis, 0);
+        mapContatiner.transform.position = mapContatiner.transform.position + new Vector3(0, dis, 0);
         isFristSet = false;
     }
     private void SelectedMap(int i)

@@ -43,6 +43,7 @@ public class PoliceCar : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {	
+		player = GameMgr.Instance.lineCarControl;
 		// Once d ahead of the player it eases toward a target below the player's speed
 		// (CurrentSpeed 100 gives 25.7); d then drops to 0, so slowing continues until it is
 		// level.

@@ -64,7 +64,7 @@ public class UIGameStart : MonoBehaviour
     /// </summary>
     IEnumerator StartGame()
     {
-        if (MapManager.Instance.currentMap.gameMode == GameMode.LEVEL)
+        if (MapManager.Instance.currentMap.gameMode == GameMode.CAREER)
         {
             UIAnimation.Instance.TransfromPosition(mission, mission.position, missionGotoPos, 0.3f, 0f);            
             // These two waits add up to one second after the mission panel starts sliding in.
@@ -99,7 +99,7 @@ public class UIGameStart : MonoBehaviour
                     imgDisbg.gameObject.SetActive(true);
                     break;
                 case GameType.Miss:
-                    // Types the goal one step every 0.1 s. That is 24 steps, about 2.4 s, before
+                    // Types the goal one step every 0.1 s. That is 23 steps, about 2.3 s, before
                     // the timer slides in. The missNum and passTime values sit inside rich-text
                     // color tags, so Txtovertake needs rich text enabled.
                     Txtovertake.text = "O";
@@ -131,9 +131,6 @@ public class UIGameStart : MonoBehaviour
 
                     Txtovertake.text += "I";
                     yield return new WaitForSeconds(0.1f);
-                    Txtovertake.text += "N ";
-                    yield return new WaitForSeconds(0.1f);
-
                     Txtovertake.text += "N ";
                     yield return new WaitForSeconds(0.1f);
 

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Base of the traffic cars.
+/// </summary>
+public class AI : MonoBehaviour
+{
+}

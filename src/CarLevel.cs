@@ -1,0 +1,6 @@
+/// <summary>
+/// Type of Car.carLevel, which nothing reads.
+/// </summary>
+public enum CarLevel
+{
+}
