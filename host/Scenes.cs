@@ -240,8 +240,8 @@ public static class Scenes
         cars.imgUpContainer = Img("imgUpContainer", carsUi);
         Fill(cars, cars.imgUpContainer.transform, "btnUpSpeed", "btnUpBrake", "btnUpFuel", "btnUpAcc", "txtSpeed2", "txtAcc2", "txtBrake2", "txtFuel2",
             "txtNextSpeed", "txtNextAcc", "txtNextBrake", "txtNextFuel", "txtSpeedUpCoins", "txtBrakeUpCoins", "txtFuelUpCoins", "txtAccUpCoins",
-            "txtAccLevel", "txtFuelLevel", "txtBrakeLevel", "txtSpeedLevel", "imgSpeed2", "imgBrake2", "imgFuel2", "imgAcc2",
-            "imgAccUpSucc", "imgFullUpSucc", "imgBrakeUpSucc", "imgSpeedUpSucc");
+            "txtAccLevel", "txtFuelLevel", "txtBrakeLevel", "txtSpeedLevel", "imgSpeed2", "imgBrake2", "imgFuel2", "imgAcc2");
+        Fill(cars, carsUi, "imgAccUpSucc", "imgFullUpSucc", "imgBrakeUpSucc", "imgSpeedUpSucc");
         foreach (UpSuccessAni mark in new[] { cars.imgAccUpSucc, cars.imgFullUpSucc, cars.imgBrakeUpSucc, cars.imgSpeedUpSucc }) mark.gameObject.SetActive(false);
         cars.imgbottomUnLocked = Img("imgbottomUnLocked", carsUi);
         Fill(cars, cars.imgbottomUnLocked.transform, "btnUp", "btnColor", "btnSet", "btnOpenShop1", "btnGetFree", "btnRate", "btnShare", "btnRank", "btnLevel");
