@@ -47,6 +47,15 @@ public sealed class Session
     /// <summary>From the menu into the current career mission, past the loading bar.</summary>
     public void StartCareer() { ToMapScreen(); Run("click btnNext", "click btnPlay", "wait 3"); Assert.StartsWith("Play", Scene); }
 
+    /// <summary>From the menu into a run of another mode (ENDLESS, TIMETRIAL, FREERIDE) on the
+    /// first scene by day; the profile must have them open.</summary>
+    public void StartMode(string mode, string road = "btnOneWay")
+    {
+        ToMapScreen();
+        Run("click btn" + mode, "click " + road, "click btnNext", "click btnSecne0", "click btnWeatherDay", "click btnPlay", "wait 3");
+        Assert.Equal("Play00", Scene);
+    }
+
     /// <summary>Ends the intro at once, so the race has started.</summary>
     public void SkipIntro() { Run("wait 6"); Assert.True(Game.start); }
 
