@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -163,5 +164,233 @@ public class RaceTests
         s.Run("press btnThrottleG", "wait 25");
         Assert.Same(Car, Session.Find<PoliceCar>("PoliceCar").player);
         Assert.InRange(police.position.z - Car.transform.position.z, -25, 25);
+    }
+}
+
+public class MissionTests
+{
+    static LineCarControl Car { get { return Session.Game.lineCarControl; } }
+
+    static void Until(Session s, Func<bool> condition, float seconds)
+    {
+        for (float t = 0; t < seconds && !condition(); t += 0.1f) s.Run("wait 0.1");
+        Assert.True(condition());
+    }
+
+    [Fact]
+    public void OvertakesAtSpeedCountShowAPopupAndCompleteAnOvertakeMission()
+    {
+        var s = new Session("STR_MAPLOCKED2=False");
+        s.StartCareer();
+        Assert.Equal(GameType.Miss, Session.CurrentMap.gameType);
+        s.SkipIntro();
+        s.Run("press btnThrottleG");
+        Until(s, () => Session.Game.miss > 0, 20);
+        Assert.True(Session.Visible("txtPassScoreRight") || Session.Visible("txtPassScoreLeft"));
+        Assert.Equal((5 - Session.Game.miss).ToString(), Session.Text("txtMiss"));
+        Until(s, () => Session.Game.over || Session.Text("txtTitle") == "COMPLETE", 60);
+        Assert.Equal("COMPLETE", Session.Text("txtTitle"));
+        Assert.True(Session.Game.miss >= 5);
+    }
+
+    [Fact]
+    public void SlowOvertakesDoNotCount()
+    {
+        var s = new Session("STR_MAPLOCKED2=False");
+        s.StartCareer();
+        s.SkipIntro();
+        s.Run("press btnThrottleG", "wait 2", "release btnThrottleG");
+        Until(s, () => Car.CurrentSpeed < 80, 10);
+        s.Run("press btnThrottleG", "wait 0.5", "release btnThrottleG", "wait 5");
+        Assert.True(Car.CurrentSpeed < 80);
+        Assert.Equal(0, Session.Game.miss);
+    }
+
+    [Fact]
+    public void TheCardMissionCompletesOnlyWhenEveryColourReachesItsTarget()
+    {
+        var s = new Session();
+        s.StartCareer();
+        s.SkipIntro();
+        Session.Game.targetBlue = 3;
+        s.Run("press btnThrottleG");
+        Until(s, () => Session.Game.yellow >= 1 && Session.Game.green >= 1 && Session.Game.blue >= 1, 60);
+        Assert.Equal(Session.Game.blue >= 3, Session.Visible("txtOver"));
+        Until(s, () => Session.Game.blue >= 3, 60);
+        Assert.Equal("COMPLETE", Session.Text("txtOver"));
+        Assert.Equal("DONE", Session.Text("txtYellow"));
+    }
+
+    [Fact]
+    public void TheDistanceMissionCompletesAtItsTarget()
+    {
+        var s = new Session("STR_MAPLOCKED1=False");
+        s.StartCareer();
+        Assert.Equal(GameType.Distance, Session.CurrentMap.gameType);
+        s.SkipIntro();
+        s.Run("press btnThrottleG");
+        Until(s, () => Session.Game.distance > 900, 40);
+        Assert.True(PanelBase<GameInfoViewPresenter>.Instance.imgDis.fillAmount > 0.85f);
+        Assert.False(Session.Visible("txtOver"));
+        Until(s, () => Session.Visible("txtOver"), 5);
+        Assert.True(Session.Game.distance >= 1000);
+        Assert.Equal("COMPLETE", Session.Text("txtOver"));
+    }
+
+    [Fact]
+    public void CompletingPaysTheAwardLevelsUpAndOpensTheNextMission()
+    {
+        var s = new Session();
+        s.StartCareer();
+        s.SkipIntro();
+        s.Run("press btnThrottleG");
+        Until(s, () => Session.Text("txtTitle") == "COMPLETE", 60);
+        GameMgr g = Session.Game;
+        Assert.Equal(500, g.awardCoins);
+        Assert.Equal(g.missCoins + g.distanceCoins + g.highSpeedAllCoins + 500, g.coins);
+        Assert.Equal(1000 + g.coins, Session.Player.Coins);
+        Assert.Equal(2, Session.Player.CurLevel);
+        Assert.Equal(2 * 10 - GameData.upNeedExp[0], Session.Player.CurrentExp);
+        Assert.True(MapManager.Instance.mapList[0].Complete);
+        Assert.False(MapManager.Instance.mapList[1].Locked);
+        Assert.Equal(1, Session.CurrentMap.Id);
+    }
+
+    [Fact]
+    public void ExperienceLevelsUpAsOftenAsItCoversAndCarriesTheRest()
+    {
+        new Session();
+        Session.Player.CurrentExp = 11 + 22 + 5;
+        Session.Game.UpPlayerLevel();
+        Assert.Equal(3, Session.Player.CurLevel);
+        Assert.Equal(5, Session.Player.CurrentExp);
+        Assert.Equal(33, Session.Player.needExp);
+    }
+
+    [Fact]
+    public void TheClockCountsDownWarnsAtTenSecondsAndTimesOut()
+    {
+        var s = new Session("STR_MAPLOCKED1=False");
+        s.StartCareer();
+        s.SkipIntro();
+        int time = Session.Game.passTime;
+        s.Run("wait 2");
+        Assert.InRange(Session.Game.passTime, time - 2, time - 1);
+        var info = PanelBase<GameInfoViewPresenter>.Instance;
+        Session.Game.passTime = 12;
+        Until(s, () => Session.Game.passTime <= 11, 2);
+        Assert.False(info.cs.enabled);
+        Until(s, () => Session.Game.passTime <= 10, 10);
+        Assert.True(info.cs.enabled);
+        Assert.Equal(Color.red, info.txtTime.color);
+        Until(s, () => Session.Visible("imgOver"), 30);
+        Assert.Equal("FAILED", Session.Text("txtTitle"));
+        Assert.True(MapManager.Instance.mapList[2].Locked);
+        Assert.Equal(1, Session.CurrentMap.Id);
+    }
+
+    [Fact]
+    public void AddTimeZonesRunTheClockUpWhileInside()
+    {
+        var s = new Session("STR_MAPLOCKED1=False");
+        s.StartCareer();
+        s.SkipIntro();
+        s.Run("press btnThrottleG", "tilt 0.3", "wait 0.05", "tilt 0");
+        Until(s, () => Session.Game.addTime, 30);
+        Assert.Equal(Color.green, PanelBase<GameInfoViewPresenter>.Instance.imgTime.color);
+        int time = Session.Game.passTime;
+        Until(s, () => Session.Game.passTime > time, 1);
+        Until(s, () => !Session.Game.addTime, 5);
+        Assert.Equal(Color.white, PanelBase<GameInfoViewPresenter>.Instance.imgTime.color);
+    }
+
+    [Fact]
+    public void BoostIsFasterWhileFuelLastsThenRefills()
+    {
+        var s = new Session("STR_LEVEL=20");
+        s.StartMode("ENDLESS");
+        s.SkipIntro();
+        s.Run("press btnThrottleG", "wait 6");
+        Assert.Equal(1, PanelBase<GameViewPresenter>.Instance.imgFull.fillAmount);
+        s.Run("press btnFull", "wait 1");
+        Assert.True(Car.CurrentSpeed > 140);
+        Assert.True(Car.flame.activeSelf);
+        Assert.InRange(PanelBase<GameViewPresenter>.Instance.imgFull.fillAmount, 0.1f, 0.9f);
+        Until(s, () => !Session.Game.useFull, 10);
+        Assert.False(Car.flame.activeSelf);
+        s.Run("wait 3");
+        Assert.InRange(Car.CurrentSpeed, 134, 136);
+        float fuel = Car.Fuel;
+        s.Run("wait 2");
+        Assert.InRange(Car.Fuel - fuel, 0.15f, 0.25f);
+    }
+
+    [Fact]
+    public void TheCameraCyclesFourViewsAndMirrorsFollowTheSetting()
+    {
+        var s = new Session("STR_LEVEL=20", "STR_MIRRORS=False");
+        s.StartMode("ENDLESS");
+        Assert.False(Car.backCamera.activeSelf);
+        Assert.Equal(Car.cameraFollow1, Car.cameraContnier.parent);
+        Transform[] views = { Car.cameraFollow2, GamePlay.Instance.CameraFollow3, Car.cameraFollow3, Car.cameraFollow1 };
+        foreach (Transform view in views)
+        {
+            s.Run("press btnCamera", "release btnCamera", "wait 1");
+            Assert.Equal(view, Car.cameraContnier.parent);
+            Assert.True(Car.cameraContnier.localPosition.magnitude < 0.01f);
+        }
+        s.Run("press btnPause", "click btnShowSet", "click btnMirrors", "pick dropCamera 2");
+        Assert.True(Car.backCamera.activeSelf);
+        Assert.Equal(2, SetManager.Instance.CameraType);
+        Assert.Equal(GamePlay.Instance.CameraFollow3, Session.Game.tran);
+    }
+
+    [Fact]
+    public void AGentleBumpSlowsTheCarAndAHardOneCrashes()
+    {
+        var s = new Session("STR_LEVEL=20");
+        s.StartMode("ENDLESS");
+        s.SkipIntro();
+        s.Run("press btnThrottleG", "wait 3");
+        CarAI ahead = PoolW.Instance.caraiActive.First();
+        ahead.transform.position = new Vector3(2, 0, Car.transform.position.z + 12);
+        ahead.speed = Car.speed - 5;
+        s.Run("tilt 1", "wait 0.15", "tilt 0");
+        float speed = Car.speed;
+        Until(s, () => Car.speed < speed - 10, 5);
+        Assert.False(Session.Game.over);
+
+        s.Run("wait 3");
+        ahead.transform.position = new Vector3(2, 0, Car.transform.position.z + 12);
+        ahead.speed = 5;
+        Until(s, () => Session.Game.over, 5);
+        s.Run("wait 1.5");
+        Assert.Equal("FAILED", Session.Text("txtTitle"));
+        Assert.True(Session.Visible("imgOver"));
+        Assert.False(ahead.gameObject.activeSelf);
+    }
+
+    [Fact]
+    public void ACrashPaysCoinsExperiencePerThousandMetresAndKeepsTheBestScore()
+    {
+        var s = new Session("STR_LEVEL=20", "STR_ENDLESS_ONE_SCORE=50");
+        s.StartMode("ENDLESS");
+        s.SkipIntro();
+        s.Run("press btnThrottleG", "wait 32");
+        Assert.True(Session.Game.distance > 1000 && Session.Game.distance < 2000);
+        float exp = Session.Player.CurrentExp;
+        int coins = Session.Player.Coins;
+        CarAI ahead = PoolW.Instance.caraiActive.First();
+        ahead.transform.position = Car.transform.position + new Vector3(0, 0, 3);
+        ahead.speed = 0;
+        Until(s, () => Session.Game.over, 2);
+        GameMgr g = Session.Game;
+        Assert.Equal(0, g.awardCoins);
+        Assert.True(g.coins > 100);
+        Assert.Equal(coins + g.coins, Session.Player.Coins);
+        Assert.Equal(exp + 10, Session.Player.CurrentExp);
+        Assert.Equal(((int)Session.Player.EndLessOneScore).ToString(), PanelBase<OverViewPresenter>.Instance.txtScore.text);
+        Assert.True(Session.Player.EndLessOneScore > 50);
+        Assert.Equal(50, Session.Player.EndLessTwoScore + 50);
     }
 }
