@@ -6,15 +6,6 @@ using Xunit;
 
 public class RaceTests
 {
-    static LineCarControl Car { get { return Session.Game.lineCarControl; } }
-
-    /// <summary>Runs frames until the condition holds, at most the given seconds of game time.</summary>
-    static void Until(Session s, Func<bool> condition, float seconds)
-    {
-        for (float t = 0; t < seconds && !condition(); t += 0.1f) s.Run("wait 0.1");
-        Assert.True(condition());
-    }
-
     [Fact]
     public void TheCareerIntroShowsTheMissionGoalThenStartsTheRace()
     {
@@ -60,7 +51,7 @@ public class RaceTests
         var s = new Session("STR_LEVEL=20");
         s.StartMode("ENDLESS");
         s.SkipIntro();
-        float pitch = Car.lineCarAudio.source.pitch;
+        float pitch = Session.Car.lineCarAudio.source.pitch;
         s.Run("press btnThrottleG", "wait 8");
         string shown = s.Show();
         Assert.Contains("txtCurrentSpeed: 135", shown);
@@ -68,29 +59,29 @@ public class RaceTests
         Assert.True(Session.Game.distance > 150);
         Assert.InRange(int.Parse(System.Text.RegularExpressions.Regex.Match(shown, @"txtDis: (\d+)").Groups[1].Value), Session.Game.distance - 5, Session.Game.distance);
         Assert.True(Session.Visible("imgHighSpeed"));
-        Assert.True(Car.lineCarAudio.source.pitch > pitch);
+        Assert.True(Session.Car.lineCarAudio.source.pitch > pitch);
 
         float score = Session.Game.score;
         s.Run("wait 1");
         Assert.InRange(Session.Game.score - score, 19, 21);
 
-        float x = Car.transform.position.x;
+        float x = Session.Car.transform.position.x;
         s.Run("tilt 0.5", "wait 0.1", "tilt 0");
-        Assert.True(Car.transform.position.x > x + 0.3f);
+        Assert.True(Session.Car.transform.position.x > x + 0.3f);
         s.Run("tilt -0.5", "wait 0.1", "tilt 0");
-        Assert.Equal(x, Car.transform.position.x, 1);
+        Assert.Equal(x, Session.Car.transform.position.x, 1);
 
         s.Run("release btnThrottleG", "press btnBrakeG");
-        Assert.True(Car.rearLight.activeSelf);
-        Assert.True(Car.leftSkid.skiding);
+        Assert.True(Session.Car.rearLight.activeSelf);
+        Assert.True(Session.Car.leftSkid.skiding);
         s.Run("wait 0.1");
-        Assert.True(Car.leftSkid.skidmarks.audio.isPlaying);
+        Assert.True(Session.Car.leftSkid.skidmarks.audio.isPlaying);
         s.Run("wait 1");
-        Assert.True(Car.CurrentSpeed < 110);
+        Assert.True(Session.Car.CurrentSpeed < 110);
         s.Run("release btnBrakeG");
-        Assert.False(Car.rearLight.activeSelf);
-        Assert.False(Car.leftSkid.skiding);
-        Assert.False(Car.leftSkid.skidmarks.audio.isPlaying);
+        Assert.False(Session.Car.rearLight.activeSelf);
+        Assert.False(Session.Car.leftSkid.skiding);
+        Assert.False(Session.Car.leftSkid.skidmarks.audio.isPlaying);
     }
 
     [Fact]
@@ -102,16 +93,16 @@ public class RaceTests
         Assert.Contains("[btnSteerLeft]", shown);
         Assert.DoesNotContain("[btnThrottleG]", shown);
         s.SkipIntro();
-        float x = Car.transform.position.x;
+        float x = Session.Car.transform.position.x;
         s.Run("tilt 1", "press btnThrottleA", "press btnSteerLeft", "wait 0.1", "release btnSteerLeft", "tilt 0");
-        Assert.True(Car.transform.position.x < x - 0.2f);
+        Assert.True(Session.Car.transform.position.x < x - 0.2f);
 
         s.Run("press btnPause", "click btnShowSet", "pick dropControl 2", "click btnClose", "click btnResume");
-        Assert.True(Car.wheelControl);
+        Assert.True(Session.Car.wheelControl);
         Assert.Contains("[btnThrottleW]", s.Show());
-        x = Car.transform.position.x;
+        x = Session.Car.transform.position.x;
         s.Run("tilt 1", "wait 0.2", "tilt 0");
-        Assert.True(Car.transform.position.x > x + 0.4f);
+        Assert.True(Session.Car.transform.position.x > x + 0.4f);
     }
 
     [Fact]
@@ -128,7 +119,7 @@ public class RaceTests
         float z = first.transform.position.z;
         s.Run("wait 0.5");
         Assert.True(first.transform.position.z > z + 5);
-        Until(s, () => pool.caraiNoActive.Count > 0, 30);
+        s.Until(() => pool.caraiNoActive.Count > 0, 30);
         Assert.All(pool.caraiNoActive, ai => Assert.False(ai.gameObject.activeSelf));
         int made = Engine.LiveObjects().Count(g => g.GetComponent<CarAI>() != null);
         s.Run("wait 20");
@@ -145,13 +136,13 @@ public class RaceTests
         s.StartMode("ENDLESS");
         s.SkipIntro();
         s.Run("press btnThrottleG");
-        Until(s, () => PoolW.Instance.caraiActive.Count >= 2, 20);
+        s.Until(() => PoolW.Instance.caraiActive.Count >= 2, 20);
         CarAI back = PoolW.Instance.caraiActive[0], front = PoolW.Instance.caraiActive[1];
         front.transform.position = back.transform.position + new Vector3(0, 0, 6);
         s.Run("wait 0.3");
         Assert.True(back.minSpeed);
         Assert.True(front.addSpeed);
-        Until(s, () => PoolW.Instance.caraiActive.Any(ai => ai.type == AIType.Chanage && !RoadSetting.Instance.roadWay.Contains(ai.transform.position.x)), 30);
+        s.Until(() => PoolW.Instance.caraiActive.Any(ai => ai.type == AIType.Chanage && !RoadSetting.Instance.roadWay.Contains(ai.transform.position.x)), 30);
     }
 
     [Fact]
@@ -162,21 +153,13 @@ public class RaceTests
         s.SkipIntro();
         Transform police = Session.Find("PoliceCar").transform;
         s.Run("press btnThrottleG", "wait 25");
-        Assert.Same(Car, Session.Find<PoliceCar>("PoliceCar").player);
-        Assert.InRange(police.position.z - Car.transform.position.z, -25, 25);
+        Assert.Same(Session.Car, Session.Find<PoliceCar>("PoliceCar").player);
+        Assert.InRange(police.position.z - Session.Car.transform.position.z, -25, 25);
     }
 }
 
 public class MissionTests
 {
-    static LineCarControl Car { get { return Session.Game.lineCarControl; } }
-
-    static void Until(Session s, Func<bool> condition, float seconds)
-    {
-        for (float t = 0; t < seconds && !condition(); t += 0.1f) s.Run("wait 0.1");
-        Assert.True(condition());
-    }
-
     [Fact]
     public void OvertakesAtSpeedCountShowAPopupAndCompleteAnOvertakeMission()
     {
@@ -185,12 +168,24 @@ public class MissionTests
         Assert.Equal(GameType.Miss, Session.CurrentMap.gameType);
         s.SkipIntro();
         s.Run("press btnThrottleG");
-        Until(s, () => Session.Game.miss > 0, 20);
+        s.Until(() => Session.Game.miss > 0, 20);
         Assert.True(Session.Visible("txtPassScoreRight") || Session.Visible("txtPassScoreLeft"));
         Assert.Equal((5 - Session.Game.miss).ToString(), Session.Text("txtMiss"));
-        Until(s, () => Session.Game.over || Session.Text("txtTitle") == "COMPLETE", 60);
+        s.Until(() => Session.Game.over || Session.Text("txtTitle") == "COMPLETE", 60);
         Assert.Equal("COMPLETE", Session.Text("txtTitle"));
         Assert.True(Session.Game.miss >= 5);
+    }
+
+    [Fact]
+    public void EndlessOvertakesCountWithoutPopupOrClock()
+    {
+        var s = new Session("STR_LEVEL=20");
+        s.StartMode("ENDLESS");
+        s.SkipIntro();
+        s.Run("press btnThrottleG");
+        s.Until(() => Session.Game.miss > 0, 20);
+        Assert.False(Session.Visible("txtPassScoreRight") || Session.Visible("txtPassScoreLeft"));
+        Assert.Equal(Session.CurrentMap.passTime, Session.Game.passTime);
     }
 
     [Fact]
@@ -200,9 +195,9 @@ public class MissionTests
         s.StartCareer();
         s.SkipIntro();
         s.Run("press btnThrottleG", "wait 2", "release btnThrottleG");
-        Until(s, () => Car.CurrentSpeed < 80, 10);
+        s.Until(() => Session.Car.CurrentSpeed < 80, 10);
         s.Run("press btnThrottleG", "wait 0.5", "release btnThrottleG", "wait 5");
-        Assert.True(Car.CurrentSpeed < 80);
+        Assert.True(Session.Car.CurrentSpeed < 80);
         Assert.Equal(0, Session.Game.miss);
     }
 
@@ -214,9 +209,9 @@ public class MissionTests
         s.SkipIntro();
         Session.Game.targetBlue = 3;
         s.Run("press btnThrottleG");
-        Until(s, () => Session.Game.yellow >= 1 && Session.Game.green >= 1 && Session.Game.blue >= 1, 60);
+        s.Until(() => Session.Game.yellow >= 1 && Session.Game.green >= 1 && Session.Game.blue >= 1, 60);
         Assert.Equal(Session.Game.blue >= 3, Session.Visible("txtOver"));
-        Until(s, () => Session.Game.blue >= 3, 60);
+        s.Until(() => Session.Game.blue >= 3, 60);
         Assert.Equal("COMPLETE", Session.Text("txtOver"));
         Assert.Equal("DONE", Session.Text("txtYellow"));
     }
@@ -229,10 +224,10 @@ public class MissionTests
         Assert.Equal(GameType.Distance, Session.CurrentMap.gameType);
         s.SkipIntro();
         s.Run("press btnThrottleG");
-        Until(s, () => Session.Game.distance > 900, 40);
+        s.Until(() => Session.Game.distance > 900, 40);
         Assert.True(PanelBase<GameInfoViewPresenter>.Instance.imgDis.fillAmount > 0.85f);
         Assert.False(Session.Visible("txtOver"));
-        Until(s, () => Session.Visible("txtOver"), 5);
+        s.Until(() => Session.Visible("txtOver"), 5);
         Assert.True(Session.Game.distance >= 1000);
         Assert.Equal("COMPLETE", Session.Text("txtOver"));
     }
@@ -244,7 +239,7 @@ public class MissionTests
         s.StartCareer();
         s.SkipIntro();
         s.Run("press btnThrottleG");
-        Until(s, () => Session.Text("txtTitle") == "COMPLETE", 60);
+        s.Until(() => Session.Text("txtTitle") == "COMPLETE", 60);
         GameMgr g = Session.Game;
         Assert.Equal(500, g.awardCoins);
         Assert.Equal(g.missCoins + g.distanceCoins + g.highSpeedAllCoins + 500, g.coins);
@@ -278,12 +273,12 @@ public class MissionTests
         Assert.InRange(Session.Game.passTime, time - 2, time - 1);
         var info = PanelBase<GameInfoViewPresenter>.Instance;
         Session.Game.passTime = 12;
-        Until(s, () => Session.Game.passTime <= 11, 2);
+        s.Until(() => Session.Game.passTime <= 11, 2);
         Assert.False(info.cs.enabled);
-        Until(s, () => Session.Game.passTime <= 10, 10);
+        s.Until(() => Session.Game.passTime <= 10, 10);
         Assert.True(info.cs.enabled);
         Assert.Equal(Color.red, info.txtTime.color);
-        Until(s, () => Session.Visible("imgOver"), 30);
+        s.Until(() => Session.Visible("imgOver"), 30);
         Assert.Equal("FAILED", Session.Text("txtTitle"));
         Assert.True(MapManager.Instance.mapList[2].Locked);
         Assert.Equal(1, Session.CurrentMap.Id);
@@ -296,11 +291,11 @@ public class MissionTests
         s.StartCareer();
         s.SkipIntro();
         s.Run("press btnThrottleG", "tilt 0.3", "wait 0.05", "tilt 0");
-        Until(s, () => Session.Game.addTime, 30);
+        s.Until(() => Session.Game.addTime, 30);
         Assert.Equal(Color.green, PanelBase<GameInfoViewPresenter>.Instance.imgTime.color);
         int time = Session.Game.passTime;
-        Until(s, () => Session.Game.passTime > time, 1);
-        Until(s, () => !Session.Game.addTime, 5);
+        s.Until(() => Session.Game.passTime > time, 1);
+        s.Until(() => !Session.Game.addTime, 5);
         Assert.Equal(Color.white, PanelBase<GameInfoViewPresenter>.Instance.imgTime.color);
     }
 
@@ -313,16 +308,16 @@ public class MissionTests
         s.Run("press btnThrottleG", "wait 6");
         Assert.Equal(1, PanelBase<GameViewPresenter>.Instance.imgFull.fillAmount);
         s.Run("press btnFull", "wait 1");
-        Assert.True(Car.CurrentSpeed > 140);
-        Assert.True(Car.flame.activeSelf);
+        Assert.True(Session.Car.CurrentSpeed > 140);
+        Assert.True(Session.Car.flame.activeSelf);
         Assert.InRange(PanelBase<GameViewPresenter>.Instance.imgFull.fillAmount, 0.1f, 0.9f);
-        Until(s, () => !Session.Game.useFull, 10);
-        Assert.False(Car.flame.activeSelf);
+        s.Until(() => !Session.Game.useFull, 10);
+        Assert.False(Session.Car.flame.activeSelf);
         s.Run("wait 3");
-        Assert.InRange(Car.CurrentSpeed, 134, 136);
-        float fuel = Car.Fuel;
+        Assert.InRange(Session.Car.CurrentSpeed, 134, 136);
+        float fuel = Session.Car.Fuel;
         s.Run("wait 2");
-        Assert.InRange(Car.Fuel - fuel, 0.15f, 0.25f);
+        Assert.InRange(Session.Car.Fuel - fuel, 0.15f, 0.25f);
     }
 
     [Fact]
@@ -330,17 +325,17 @@ public class MissionTests
     {
         var s = new Session("STR_LEVEL=20", "STR_MIRRORS=False");
         s.StartMode("ENDLESS");
-        Assert.False(Car.backCamera.activeSelf);
-        Assert.Equal(Car.cameraFollow1, Car.cameraContnier.parent);
-        Transform[] views = { Car.cameraFollow2, GamePlay.Instance.CameraFollow3, Car.cameraFollow3, Car.cameraFollow1 };
+        Assert.False(Session.Car.backCamera.activeSelf);
+        Assert.Equal(Session.Car.cameraFollow1, Session.Car.cameraContnier.parent);
+        Transform[] views = { Session.Car.cameraFollow2, GamePlay.Instance.CameraFollow3, Session.Car.cameraFollow3, Session.Car.cameraFollow1 };
         foreach (Transform view in views)
         {
             s.Run("press btnCamera", "release btnCamera", "wait 1");
-            Assert.Equal(view, Car.cameraContnier.parent);
-            Assert.True(Car.cameraContnier.localPosition.magnitude < 0.01f);
+            Assert.Equal(view, Session.Car.cameraContnier.parent);
+            Assert.True(Session.Car.cameraContnier.localPosition.magnitude < 0.01f);
         }
         s.Run("press btnPause", "click btnShowSet", "click btnMirrors", "pick dropCamera 2");
-        Assert.True(Car.backCamera.activeSelf);
+        Assert.True(Session.Car.backCamera.activeSelf);
         Assert.Equal(2, SetManager.Instance.CameraType);
         Assert.Equal(GamePlay.Instance.CameraFollow3, Session.Game.tran);
     }
@@ -353,17 +348,17 @@ public class MissionTests
         s.SkipIntro();
         s.Run("press btnThrottleG", "wait 3");
         CarAI ahead = PoolW.Instance.caraiActive.First();
-        ahead.transform.position = new Vector3(2, 0, Car.transform.position.z + 12);
-        ahead.speed = Car.speed - 5;
+        ahead.transform.position = new Vector3(2, 0, Session.Car.transform.position.z + 12);
+        ahead.speed = Session.Car.speed - 5;
         s.Run("tilt 1", "wait 0.15", "tilt 0");
-        float speed = Car.speed;
-        Until(s, () => Car.speed < speed - 10, 5);
+        float speed = Session.Car.speed;
+        s.Until(() => Session.Car.speed < speed - 10, 5);
         Assert.False(Session.Game.over);
 
         s.Run("wait 3");
-        ahead.transform.position = new Vector3(2, 0, Car.transform.position.z + 12);
+        ahead.transform.position = new Vector3(2, 0, Session.Car.transform.position.z + 12);
         ahead.speed = 5;
-        Until(s, () => Session.Game.over, 5);
+        s.Until(() => Session.Game.over, 5);
         s.Run("wait 1.5");
         Assert.Equal("FAILED", Session.Text("txtTitle"));
         Assert.True(Session.Visible("imgOver"));
@@ -381,9 +376,9 @@ public class MissionTests
         float exp = Session.Player.CurrentExp;
         int coins = Session.Player.Coins;
         CarAI ahead = PoolW.Instance.caraiActive.First();
-        ahead.transform.position = Car.transform.position + new Vector3(0, 0, 3);
+        ahead.transform.position = Session.Car.transform.position + new Vector3(0, 0, 3);
         ahead.speed = 0;
-        Until(s, () => Session.Game.over, 2);
+        s.Until(() => Session.Game.over, 2);
         GameMgr g = Session.Game;
         Assert.Equal(0, g.awardCoins);
         Assert.True(g.coins > 100);

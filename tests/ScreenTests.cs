@@ -7,12 +7,6 @@ using Xunit;
 
 public class PauseAndResultsTests
 {
-    static void Until(Session s, Func<bool> condition, float seconds)
-    {
-        for (float t = 0; t < seconds && !condition(); t += 0.1f) s.Run("wait 0.1");
-        Assert.True(condition());
-    }
-
     [Fact]
     public void PauseHidesTheRaceAndResumesMenusOrRestarts()
     {
@@ -53,7 +47,7 @@ public class PauseAndResultsTests
         s.StartCareer();
         s.SkipIntro();
         s.Run("press btnThrottleG");
-        Until(s, () => Session.Visible("txtOver"), 60);
+        s.Until(() => Session.Visible("txtOver"), 60);
         var results = PanelBase<OverViewPresenter>.Instance;
         Vector3 rest = Vector3.zero;
         s.Run("wait 1.3");
@@ -113,7 +107,7 @@ public class PauseAndResultsTests
         s.SkipIntro();
         s.Run("press btnThrottleG", "wait 3");
         Session.Game.passTime = 2;
-        Until(s, () => Session.Game.over, 5);
+        s.Until(() => Session.Game.over, 5);
         s.Run("wait 1.5");
         Assert.Equal("FAILED", Session.Text("txtTitle"));
         Assert.Equal(5, Session.Player.TimeOneScore);

@@ -59,6 +59,15 @@ public sealed class Session
     /// <summary>Ends the intro at once, so the race has started.</summary>
     public void SkipIntro() { Run("wait 6"); Assert.True(Game.start); }
 
+    /// <summary>Runs frames until the condition holds, at most the given seconds of game time.</summary>
+    public void Until(Func<bool> condition, float seconds)
+    {
+        for (float t = 0; t < seconds && !condition(); t += 0.1f) Run("wait 0.1");
+        Assert.True(condition());
+    }
+
+    public static LineCarControl Car { get { return GameMgr.Instance.lineCarControl; } }
+
     public static string Scene { get { return UnityEngine.SceneManagement.SceneManager.GetActiveScene().name; } }
 
     public static GameObject Find(string name) { return Engine.LiveObjects().First(g => g.name == name); }
