@@ -277,6 +277,8 @@ public class MissionTests
         Assert.False(info.cs.enabled);
         s.Until(() => Session.Game.passTime <= 10, 10);
         Assert.True(info.cs.enabled);
+        s.Run("wait 0.1");
+        Assert.True(info.imgTime.transform.localScale.x > 1.01f);
         Assert.Equal(Color.red, info.txtTime.color);
         s.Until(() => Session.Visible("imgOver"), 30);
         Assert.Equal("FAILED", Session.Text("txtTitle"));
