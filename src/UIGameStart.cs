@@ -94,6 +94,7 @@ public class UIGameStart : MonoBehaviour
                 case GameType.Distance:
                     keepYourEyes.gameObject.SetActive(true);
                     yield return new WaitForSeconds(.7f);
+                    time.gameObject.SetActive(true);
                     UIAnimation.Instance.TransfromPosition(time, time.position, timeGotoPos, .7f, 0f);
                     yield return new WaitForSeconds(.7f);
                     imgDisbg.gameObject.SetActive(true);
@@ -152,6 +153,7 @@ public class UIGameStart : MonoBehaviour
                     Txtovertake.text += "S";
                     yield return new WaitForSeconds(0.1f);
 
+                    time.gameObject.SetActive(true);
                     UIAnimation.Instance.TransfromPosition(time, time.position, timeGotoPos, .6f, 0f);
                     yield return new WaitForSeconds(.6f);
                     txtovertakes.gameObject.SetActive(true);

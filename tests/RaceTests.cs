@@ -223,6 +223,7 @@ public class MissionTests
         s.StartCareer();
         Assert.Equal(GameType.Distance, Session.CurrentMap.gameType);
         s.SkipIntro();
+        Assert.True(Session.Visible("txtTime"));
         s.Run("press btnThrottleG");
         s.Until(() => Session.Game.distance > 900, 40);
         Assert.True(PanelBase<GameInfoViewPresenter>.Instance.imgDis.fillAmount > 0.85f);
