@@ -67,9 +67,7 @@ namespace UnityEngine
     public struct RaycastHit
     {
         public float distance;
-        public Vector3 point;
         public Collider collider;
-        public Transform transform { get { return collider?.transform; } }
     }
 
     public static class Physics
@@ -92,7 +90,7 @@ namespace UnityEngine
                 if (t >= 0 && t <= maxDistance && t < best)
                 {
                     best = t;
-                    hitInfo = new RaycastHit { distance = t, point = origin + dir * t, collider = c };
+                    hitInfo = new RaycastHit { distance = t, collider = c };
                 }
             }
             return best != float.MaxValue;
