@@ -167,6 +167,7 @@ public static class Scenes
         control.cameraTransform = cam.transform;
         control.simpleColorCorrection = cam.GetComponent<SimpleColorCorrection>();
         control.simpleColorCorrection.enabled = false;
+        control.simpleColorCorrection.simpleColorCorrectionCurvesShader = shader;
         control.cameraFollow1 = Go("cameraFollow1", root.transform).At(-0.4f, 1.1f, 0.2f).transform;
         control.cameraFollow2 = Go("cameraFollow2", root.transform).At(0, 3, -7).transform;
         control.cameraFollow3 = Go("cameraFollow3", root.transform).At(0, 1.4f, 1.8f).transform;
