@@ -382,6 +382,9 @@ public class MissionTests
         ahead.transform.position = Session.Car.transform.position + new Vector3(0, 0, 3);
         ahead.speed = 0;
         s.Until(() => Session.Game.over, 2);
+        s.Run("wait 0.5");
+        Assert.True(Session.Car.simpleColorCorrection.enabled);
+        Assert.True(Session.Car.simpleColorCorrection.saturation < 0.5f);
         GameMgr g = Session.Game;
         Assert.Equal(0, g.awardCoins);
         Assert.True(g.coins > 100);
