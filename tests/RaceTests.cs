@@ -49,8 +49,7 @@ public class RaceTests
     public void ThrottleBrakeAndSteeringDriveTheCar()
     {
         var s = new Session("STR_LEVEL=20");
-        s.StartMode("ENDLESS");
-        s.SkipIntro();
+        s.RaceMode("ENDLESS");
         float pitch = Session.Car.lineCarAudio.source.pitch;
         s.Run("press btnThrottleG", "wait 8");
         string shown = s.Show();
@@ -109,8 +108,7 @@ public class RaceTests
     public void TrafficSpawnsAheadInTheLanesAndIsReusedOnceBehind()
     {
         var s = new Session("STR_LEVEL=20");
-        s.StartMode("ENDLESS");
-        s.SkipIntro();
+        s.RaceMode("ENDLESS");
         s.Run("press btnThrottleG", "wait 4");
         var pool = PoolW.Instance;
         Assert.NotEmpty(pool.caraiActive);
@@ -133,8 +131,7 @@ public class RaceTests
     {
         var s = new Session("STR_LEVEL=20");
         Session.Game.police = false;
-        s.StartMode("ENDLESS");
-        s.SkipIntro();
+        s.RaceMode("ENDLESS");
         s.Run("press btnThrottleG");
         s.Until(() => PoolW.Instance.caraiActive.Count >= 2, 20);
         CarAI back = PoolW.Instance.caraiActive[0], front = PoolW.Instance.caraiActive[1];
@@ -149,8 +146,7 @@ public class RaceTests
     public void ThePoliceCarChasesThePlayer()
     {
         var s = new Session("STR_LEVEL=20");
-        s.StartMode("ENDLESS");
-        s.SkipIntro();
+        s.RaceMode("ENDLESS");
         Transform police = Session.Find("PoliceCar").transform;
         s.Run("press btnThrottleG", "wait 25");
         Assert.Same(Session.Car, Session.Find<PoliceCar>("PoliceCar").player);
@@ -180,8 +176,7 @@ public class MissionTests
     public void EndlessOvertakesCountWithoutPopupOrClock()
     {
         var s = new Session("STR_LEVEL=20");
-        s.StartMode("ENDLESS");
-        s.SkipIntro();
+        s.RaceMode("ENDLESS");
         s.Run("press btnThrottleG");
         s.Until(() => Session.Game.miss > 0, 20);
         Assert.False(Session.Visible("txtPassScoreRight") || Session.Visible("txtPassScoreLeft"));
@@ -192,8 +187,7 @@ public class MissionTests
     public void SlowOvertakesDoNotCount()
     {
         var s = new Session("STR_MAPLOCKED2=False");
-        s.StartCareer();
-        s.SkipIntro();
+        s.RaceCareer();
         s.Run("press btnThrottleG", "wait 2", "release btnThrottleG");
         s.Until(() => Session.Car.CurrentSpeed < 80, 10);
         s.Run("press btnThrottleG", "wait 0.5", "release btnThrottleG", "wait 5");
@@ -205,8 +199,7 @@ public class MissionTests
     public void TheCardMissionCompletesOnlyWhenEveryColourReachesItsTarget()
     {
         var s = new Session();
-        s.StartCareer();
-        s.SkipIntro();
+        s.RaceCareer();
         Session.Game.targetBlue = 3;
         s.Run("press btnThrottleG");
         s.Until(() => Session.Game.yellow >= 1 && Session.Game.green >= 1 && Session.Game.blue >= 1, 60);
@@ -237,8 +230,7 @@ public class MissionTests
     public void CompletingPaysTheAwardLevelsUpAndOpensTheNextMission()
     {
         var s = new Session();
-        s.StartCareer();
-        s.SkipIntro();
+        s.RaceCareer();
         s.Run("press btnThrottleG");
         s.Until(() => Session.Text("txtTitle") == "COMPLETE", 60);
         GameMgr g = Session.Game;
@@ -267,8 +259,7 @@ public class MissionTests
     public void TheClockCountsDownWarnsAtTenSecondsAndTimesOut()
     {
         var s = new Session("STR_MAPLOCKED1=False");
-        s.StartCareer();
-        s.SkipIntro();
+        s.RaceCareer();
         int time = Session.Game.passTime;
         s.Run("wait 2");
         Assert.InRange(Session.Game.passTime, time - 2, time - 1);
@@ -291,8 +282,7 @@ public class MissionTests
     public void AddTimeZonesRunTheClockUpWhileInside()
     {
         var s = new Session("STR_MAPLOCKED1=False");
-        s.StartCareer();
-        s.SkipIntro();
+        s.RaceCareer();
         s.Run("press btnThrottleG", "tilt 0.3", "wait 0.05", "tilt 0");
         s.Until(() => Session.Game.addTime, 30);
         Assert.Equal(Color.green, PanelBase<GameInfoViewPresenter>.Instance.imgTime.color);
@@ -306,8 +296,7 @@ public class MissionTests
     public void BoostIsFasterWhileFuelLastsThenRefills()
     {
         var s = new Session("STR_LEVEL=20");
-        s.StartMode("ENDLESS");
-        s.SkipIntro();
+        s.RaceMode("ENDLESS");
         s.Run("press btnThrottleG", "wait 6");
         Assert.Equal(1, PanelBase<GameViewPresenter>.Instance.imgFull.fillAmount);
         s.Run("press btnFull", "wait 1");
@@ -347,8 +336,7 @@ public class MissionTests
     public void AGentleBumpSlowsTheCarAndAHardOneCrashes()
     {
         var s = new Session("STR_LEVEL=20");
-        s.StartMode("ENDLESS");
-        s.SkipIntro();
+        s.RaceMode("ENDLESS");
         s.Run("press btnThrottleG", "wait 3");
         CarAI ahead = PoolW.Instance.caraiActive.First();
         ahead.transform.position = new Vector3(2, 0, Session.Car.transform.position.z + 12);
@@ -372,8 +360,7 @@ public class MissionTests
     public void ACrashPaysCoinsExperiencePerThousandMetresAndKeepsTheBestScore()
     {
         var s = new Session("STR_LEVEL=20", "STR_ENDLESS_ONE_SCORE=50");
-        s.StartMode("ENDLESS");
-        s.SkipIntro();
+        s.RaceMode("ENDLESS");
         s.Run("press btnThrottleG", "wait 32");
         Assert.True(Session.Game.distance > 1000 && Session.Game.distance < 2000);
         float exp = Session.Player.CurrentExp;

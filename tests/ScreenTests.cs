@@ -11,8 +11,7 @@ public class PauseAndResultsTests
     public void PauseHidesTheRaceAndResumesMenusOrRestarts()
     {
         var s = new Session("STR_MAPLOCKED1=False");
-        s.StartCareer();
-        s.SkipIntro();
+        s.RaceCareer();
         s.Run("press btnThrottleG", "wait 2", "press btnPause");
         string shown = s.Show();
         Assert.Contains("[btnResume]", shown);
@@ -44,8 +43,7 @@ public class PauseAndResultsTests
     public void ResultsSlideInCountTheCoinsAndOfferTheNextMission()
     {
         var s = new Session();
-        s.StartCareer();
-        s.SkipIntro();
+        s.RaceCareer();
         s.Run("press btnThrottleG");
         s.Until(() => Session.Visible("txtOver"), 60);
         var results = PanelBase<OverViewPresenter>.Instance;

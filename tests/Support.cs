@@ -68,6 +68,12 @@ public sealed class Session
 
     public static LineCarControl Car { get { return GameMgr.Instance.lineCarControl; } }
 
+    /// <summary>Into the current career mission, with the race started.</summary>
+    public void RaceCareer() { StartCareer(); SkipIntro(); }
+
+    /// <summary>Into a run of another mode, with the race started.</summary>
+    public void RaceMode(string mode) { StartMode(mode); SkipIntro(); }
+
     public static string Scene { get { return UnityEngine.SceneManagement.SceneManager.GetActiveScene().name; } }
 
     public static GameObject Find(string name) { return Engine.LiveObjects().First(g => g.name == name); }
