@@ -232,7 +232,6 @@ public static class Scenes
         {
             var b = Ui(s.Item1, cars.imgColor.transform, typeof(Image), typeof(Button)).GetComponent<Button>();
             b.image.color = s.Item2;
-            b.onClick.AddListener(() => cars.btnApplyColor.gameObject.SetActive(true));
             return b;
         }).ToArray();
         GameObject objLock = Ui("objLock", carsUi);
@@ -353,7 +352,7 @@ public static class Scenes
         var police = policeCar.GetComponent<PoliceCar>();
         police.angle = 20;
         police.angleSpeed = 5;
-        police.road = Go("road", policeCar.transform).transform;
+        police.road = Go("road", null).transform;
         police.roadWays = Lanes.Select(x => Go("roadWay", police.road).At(x, 0).transform).ToArray();
         Fill(police, policeCar.transform, "body", "Wheel1", "Wheel2", "BlueLight", "RedLight", "audio");
 

@@ -30,10 +30,9 @@ public class Car
     {
         this.id = id;
         CarData carInfo = GameDataGet.Instance.GetCarInfoCoinOrDiaAndPrice(id);
-        // The number of entries GetCarInfos returns for this car is the upgrade cap. The *Max
-        // flags compare against it, and MaxSpeed, MaxBrake, MaxFuel and MaxAcc look up the table
-        // at exactly this level.
-        level = GameDataGet.Instance.GetCarInfos(id).Count;
+        // The last entry GetCarInfos returns for this car is the upgrade cap. The *Max flags
+        // compare against its level, and MaxSpeed, MaxBrake, MaxFuel and MaxAcc look it up.
+        level = GameDataGet.Instance.GetCarInfos(id).Count - 1;
         price = (int)carInfo.price;
         unLockType = carInfo.unLockType;
 

@@ -203,6 +203,7 @@ public class CarsViewPresenter : PanelBase<CarsViewPresenter>
         SoundManager.Instance.PlayAudio("click");
         playShare.SetBodyMaterialColor(col);
         CarManager.Instance.currentColor = col;
+        btnApplyColor.gameObject.SetActive(true);
     }
     private void OnBtnNextOrPreCarClick(bool isNextCar)
     {
@@ -395,8 +396,7 @@ public class CarsViewPresenter : PanelBase<CarsViewPresenter>
         txtBrake2.text = car.CurrentBrake.ToString();
         txtAcc2.text = car.CurrentAcc.ToString();
 
-        // When a stat is maxed, its button is hidden and never shown again in this method, so it
-        // stays hidden when a car that is not maxed is shown next.
+        // When a stat is maxed, its button is hidden; otherwise it is shown again for this car.
         if (car.SpeedMax)
         {
             btnUpSpeed.gameObject.SetActive(false);
@@ -405,6 +405,7 @@ public class CarsViewPresenter : PanelBase<CarsViewPresenter>
         else
         {
             // The label shows the next level: at SpeedLevel 2 it reads "LV3".
+            btnUpSpeed.gameObject.SetActive(true);
             txtSpeedLevel.text = "LV" + (car.SpeedLevel+1);
             txtNextSpeed.text = car.NextMaxSpeed.ToString();
             txtSpeedUpCoins.text = car.NextSpeedPrice.ToString();
@@ -417,6 +418,7 @@ public class CarsViewPresenter : PanelBase<CarsViewPresenter>
         }
         else
         {
+            btnUpBrake.gameObject.SetActive(true);
             txtBrakeLevel.text = "LV" + (car.BrakeLevel + 1);
             txtNextBrake.text = car.NextBrake.ToString();
             txtBrakeUpCoins.text = car.NextBrakePrice.ToString();
@@ -429,6 +431,7 @@ public class CarsViewPresenter : PanelBase<CarsViewPresenter>
         }
         else
         {
+            btnUpFuel.gameObject.SetActive(true);
             txtFuelLevel.text = "LV" + (car.FuelLevel+1);
             txtNextFuel.text = car.NextFuel.ToString();
             txtFuelUpCoins.text = car.NextFuelPrice.ToString();
@@ -442,6 +445,7 @@ public class CarsViewPresenter : PanelBase<CarsViewPresenter>
         }
         else
         {
+            btnUpAcc.gameObject.SetActive(true);
             txtAccLevel.text = "LV" + (car.AccLevel+1);
             txtNextAcc.text = car.NextAcc.ToString();
             txtAccUpCoins.text = car.NextAccCoins.ToString();

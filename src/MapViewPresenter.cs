@@ -188,8 +188,13 @@ public class MapViewPresenter : PanelBase<MapViewPresenter>
     {
         SoundManager.Instance.PlayAudio("click");
         // Career plays the highest open mission; the other modes play MapManager's Temp map.
+        // Career also moves the list's highlight and scroll onto that mission.
         if ((GameMode)i == GameMode.CAREER)
+        {
             MapManager.Instance.InitIndex();
+            isFristSet = true;
+            ShowMap(MapManager.Instance.currentMap);
+        }
         else
             MapManager.Instance.currentMap = MapManager.Instance.Temp;
         MapManager.Instance.currentMap.gameMode = (GameMode)i;
@@ -454,8 +459,8 @@ public class MapViewPresenter : PanelBase<MapViewPresenter>
         // to have run first.
         imgSelected.gameObject.transform.parent = mepselecteds[currentMap.Id].transform;
         imgSelected.gameObject.transform.localPosition = Vector3.zero;
-        // The container is scrolled to the selection only the first time. Later selections move
-        // the highlight but leave the scroll position alone.
+        // The container is scrolled to the selection only the first time and when CAREER is
+        // chosen. Other selections move the highlight but leave the scroll position alone.
         if (isFristSet)
         {
             StartCoroutine(SetMapContainerPos());

@@ -89,10 +89,10 @@ public class GarageTests
         Assert.Equal(1, car.SpeedLevel);
 
         s.Run("click btnUp", "click btnGetFree");
-        foreach (string up in new[] { "btnUpSpeed", "btnUpSpeed", "btnUpSpeed", "btnUpBrake", "btnUpFuel", "btnUpAcc" })
+        foreach (string up in new[] { "btnUpSpeed", "btnUpSpeed", "btnUpBrake", "btnUpFuel", "btnUpAcc" })
             s.Run("click btnUp", "click " + up);
         s.Run("click btnUp");
-        Assert.Equal(4, car.SpeedLevel);
+        Assert.Equal(3, car.SpeedLevel);
         Assert.True(car.SpeedMax);
         string shown = s.Show();
         Assert.Contains("txtSpeedLevel: MAX", shown);
@@ -107,6 +107,7 @@ public class GarageTests
         s.Run("click btnNextCar", "click btnUp", "click btnUpBrake");
         Assert.Equal(0, CarManager.Instance.currentCar.BrakeLevel);
         Assert.Equal(coins, Session.Player.Coins);
+        Assert.Contains("[btnUpSpeed]", s.Show());
     }
 
     [Fact]

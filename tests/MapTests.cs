@@ -96,6 +96,11 @@ public class MapTests
         Assert.True(list.localPosition.y > 3 * 164 + 100);
         s.Run("drag mapContatiner 0 -5000", "wait 5");
         Assert.Equal(0, list.localPosition.y, 1);
+
+        s.Run("click clikc 1", "click btnBack", "click btnCAREER", "click btnNext", "wait 0.1");
+        Assert.Equal(10, Session.CurrentMap.Id);
+        Assert.Equal("MISSION 11", selected.parent.GetComponent<MapSelected>().txtMapName.text);
+        Assert.Equal(3 * 164, list.localPosition.y, 5f);
     }
 
     [Fact]

@@ -148,7 +148,12 @@ public class RaceTests
         var s = new Session("STR_LEVEL=20");
         s.RaceMode("ENDLESS");
         Transform police = Session.Find("PoliceCar").transform;
-        s.Run("press btnThrottleG", "wait 25");
+        s.Run("press btnThrottleG");
+        for (int i = 0; i < 25; i++)
+        {
+            s.Run("wait 1");
+            Assert.InRange(police.position.x, -6.5f, 6.5f);
+        }
         Assert.Same(Session.Car, Session.Find<PoliceCar>("PoliceCar").player);
         Assert.InRange(police.position.z - Session.Car.transform.position.z, -25, 25);
     }
