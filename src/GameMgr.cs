@@ -759,7 +759,6 @@ public class GameMgr
             MapManager.Instance.currentMap.Complete = true;
             PlayerManager.Instance.player.CurrentExp+= MapManager.Instance.currentMap.exp;
         }
-        PlayerManager.Instance.player.CurrentExp += MapManager.Instance.currentMap.exp;
 
         UpPlayerLevel();
 

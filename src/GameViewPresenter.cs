@@ -105,8 +105,9 @@ public class GameViewPresenter : PanelBase<GameViewPresenter>
     }
     private void UseFull(bool flag)
     {
-        // Boost only turns on here. Releasing the button does not turn it off.
-        if (flag)
+        // Boost only turns on here, and not again while it runs. Releasing the button does not turn
+        // it off.
+        if (flag && !GameMgr.Instance.useFull)
         {
             GameMgr.Instance.useFull = flag;
             GameMgr.Instance.CarFull(flag);

@@ -577,15 +577,17 @@ public class LineCarControl : MonoBehaviour
         if (m_GearNum > 0 && speedFactor < downgearlimit)
         {
             m_GearNum--;
-            // Gear never falls below 1, and reaching first skips the shift animation, so
-            // GearChange is not run then.
+            // Gear never falls below 1, and reaching first skips the shift animation: first
+            // gear's settings are applied at once.
             if (m_GearNum <= 0)
             {
                 m_GearNum = 1;
+                return;
             }
 
             if (m_GearNum == 1)
             {
+                GearChange();
                 return;
             }
             geraUp = false;

@@ -215,7 +215,7 @@ public class OverViewPresenter : PanelBase<OverViewPresenter>
         }
         else
         {
-            txtOver.text = "FIAL";
+            txtOver.text = "FAIL";
             StartCoroutine(ShowFial(isTimeOver));
         }
         SoundManager.Instance.StopBGM();
@@ -223,7 +223,7 @@ public class OverViewPresenter : PanelBase<OverViewPresenter>
 
     private IEnumerator ShowFinish()
     {
-        yield return 1f;
+        yield return new WaitForSeconds(1);
         imgCrashed.gameObject.SetActive(false);
         imgOver.gameObject.SetActive(true);
         imgBroken.gameObject.SetActive(false);
@@ -237,14 +237,14 @@ public class OverViewPresenter : PanelBase<OverViewPresenter>
     }
 
     /// <summary>
-    /// On time-over, the results and animation follow at once. On a crash, imgCrashed is shown with
-    /// no animation until btnCancelClick hides it and runs CluAni(false).
+    /// On time-over, the results and animation follow a second later. On a crash, imgCrashed is
+    /// shown with no animation until btnCancelClick hides it and runs CluAni(false).
     /// </summary>
     private IEnumerator ShowFial(bool isTimeOver)
     {
         txtTitle.text = "FAILED";
         txtTitle.color = Color.red;
-        yield return 1f;
+        yield return new WaitForSeconds(1);
         SoundManager.Instance.PlayAudio("Failed");
         if (isTimeOver)
         {
@@ -344,14 +344,14 @@ public class OverViewPresenter : PanelBase<OverViewPresenter>
                     timer = 0;
                     num--;
                     // The remaining passes start from an empty bar.
-                    tempFrom = Vector3.zero;
+                    tempFrom = new Vector3(0, 1, 1);
                 }
             }
             else
             {
                 yield return 1f;
                 timer += Time.deltaTime;
-                levelImg.transform.localScale = Vector3.Lerp(Vector3.zero, Vector3.one, timer / t);
+                levelImg.transform.localScale = Vector3.Lerp(new Vector3(0, 1, 1), Vector3.one, timer / t);
                 if (levelImg.transform.localScale == Vector3.one)
                 {
                     timer = 0;

@@ -114,12 +114,13 @@ public class SoundManager : MonoBehaviour
         }
         set
         {
-            // Muting stops the music and clears its clip. Unmuting does not restart music;
-            // PlayBGM(name) must be called again.
+            // Muting stops the music and clears its clip, and stops the loop sound. Unmuting does
+            // not restart music; PlayBGM(name) must be called again.
             this.mute = value;
             if (!value)
                 return;
             this.StopBGM();
+            this.StopLoopAudio();
         }
     }
 

@@ -30,8 +30,9 @@ public class TipViewPresenter : MonoBehaviour
         txtMessage.text = message;
         //图片消失代码
         UIGameObject.SetActive(true);
-        // Invoke finds Hide by name, so renaming Hide breaks this silently. A second tip within
-        // 0.5 s is hidden early by the first call's pending Hide.
+        // Invoke finds Hide by name, so renaming Hide breaks this silently. A pending Hide from an
+        // earlier tip is cancelled, so each tip stays up its full 0.5 s.
+        CancelInvoke("Hide");
         Invoke("Hide", 0.5f); 
     }
     private void Hide()

@@ -49,8 +49,8 @@ public class ViewMono : MonoBehaviour {
 
         foreach (Button b in Buttons) {
             if (b.name.StartsWith(BTN)) {
-                // The error is only logged; the Add below still throws for a repeated name,
-                // leaving the remaining buttons unregistered.
+                // The error is only logged; a repeated name replaces the earlier entry, and the
+                // remaining buttons are still registered.
                 if (ButtonDict.ContainsKey(b.name)) {
                     Debug.LogError(" Button has key");
                 }
@@ -59,7 +59,7 @@ public class ViewMono : MonoBehaviour {
                 b.onClick.AddListener(() => {
                     HandButton(but.gameObject);
                 });
-                ButtonDict.Add(b.name, but);
+                ButtonDict[b.name] = but;
             }
         }
     }
@@ -83,7 +83,7 @@ public class ViewMono : MonoBehaviour {
                 if (TextDict.ContainsKey(b.name)) {
                     Debug.LogError(" TextDict has key:" + b.name);
                 }
-                TextDict.Add(b.name, b);
+                TextDict[b.name] = b;
             }
         }
     }
@@ -96,7 +96,7 @@ public class ViewMono : MonoBehaviour {
                 if (ImgDict.ContainsKey(b.name)) {
                     Debug.LogError(" ImgDict has key");
                 }
-                ImgDict.Add(b.name, b);
+                ImgDict[b.name] = b;
             }
         }
     }

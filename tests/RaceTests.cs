@@ -77,6 +77,9 @@ public class RaceTests
         Assert.True(Session.Car.leftSkid.skidmarks.audio.isPlaying);
         s.Run("wait 1");
         Assert.True(Session.Car.CurrentSpeed < 110);
+        s.Run("wait 3");
+        Assert.Equal(1, Session.Car.m_GearNum);
+        Assert.Equal(Session.Car.Acc * 0.95f, Session.Car.acc);
         s.Run("release btnBrakeG");
         Assert.False(Session.Car.rearLight.activeSelf);
         Assert.False(Session.Car.leftSkid.skiding);
@@ -234,7 +237,7 @@ public class MissionTests
     [Fact]
     public void CompletingPaysTheAwardLevelsUpAndOpensTheNextMission()
     {
-        var s = new Session();
+        var s = new Session("STR_EXP=5");
         s.RaceCareer();
         s.Run("press btnThrottleG");
         s.Until(() => Session.Text("txtTitle") == "COMPLETE", 60);
@@ -243,7 +246,7 @@ public class MissionTests
         Assert.Equal(g.missCoins + g.distanceCoins + g.highSpeedAllCoins + 500, g.coins);
         Assert.Equal(1000 + g.coins, Session.Player.Coins);
         Assert.Equal(2, Session.Player.CurLevel);
-        Assert.Equal(2 * 10 - GameData.upNeedExp[0], Session.Player.CurrentExp);
+        Assert.Equal(5 + 10 - GameData.upNeedExp[0], Session.Player.CurrentExp);
         Assert.True(MapManager.Instance.mapList[0].Complete);
         Assert.False(MapManager.Instance.mapList[1].Locked);
         Assert.Equal(1, Session.CurrentMap.Id);
@@ -304,7 +307,7 @@ public class MissionTests
         s.RaceMode("ENDLESS");
         s.Run("press btnThrottleG", "wait 6");
         Assert.Equal(1, PanelBase<GameViewPresenter>.Instance.imgFull.fillAmount);
-        s.Run("press btnFull", "wait 1");
+        s.Run("press btnFull", "release btnFull", "press btnFull", "wait 1");
         Assert.True(Session.Car.CurrentSpeed > 140);
         Assert.True(Session.Car.flame.activeSelf);
         Assert.InRange(PanelBase<GameViewPresenter>.Instance.imgFull.fillAmount, 0.1f, 0.9f);

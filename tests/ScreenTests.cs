@@ -48,10 +48,13 @@ public class PauseAndResultsTests
         s.Until(() => Session.Visible("txtOver"), 60);
         var results = PanelBase<OverViewPresenter>.Instance;
         Vector3 rest = Vector3.zero;
-        s.Run("wait 1.3");
+        s.Run("wait 1.5");
+        Assert.Equal("FINISH", Session.Text("txtOver"));
+        Assert.True(Session.Visible("txtOver"));
+        s.Run("wait 1");
         Assert.True(Math.Abs(results.imgTotalCoins.transform.position.x) > 100);
         Assert.False(results.btnMenu.interactable);
-        s.Run("wait 2");
+        s.Run("wait 1.5");
         Assert.Equal(new Vector3(0, -100, 0), results.imgTotalCoins.transform.position);
         Assert.Equal(Session.Game.coins.ToString(), results.txtCoins.text);
         Assert.True(results.btnMenu.interactable);
@@ -110,7 +113,7 @@ public class PauseAndResultsTests
         Assert.Equal("FAILED", Session.Text("txtTitle"));
         Assert.Equal(5, Session.Player.TimeOneScore);
         Assert.True(Session.Player.TimeTwoScore > 5);
-        s.Run("wait 2", "click btnMenu", "click btnNext", "click btnTIMETRIAL", "click btnTwoWay");
+        s.Run("wait 3", "click btnMenu", "click btnNext", "click btnTIMETRIAL", "click btnTwoWay");
         Assert.Contains("txtHighestScore: " + (int)Session.Player.TimeTwoScore, s.Show());
     }
 

@@ -352,6 +352,8 @@ namespace UnityEngine
 
         internal static void Invoke(MonoBehaviour target, string method, float delay) { invokes.Add((target, method, time + delay)); }
 
+        internal static void CancelInvoke(MonoBehaviour target, string method) { invokes.RemoveAll(i => i.target == target && i.method == method); }
+
         // ---- scenes ----
 
         internal static int SceneIndex(string name) { return scenes.FindIndex(s => s.name == name); }
