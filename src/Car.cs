@@ -33,7 +33,7 @@ public class Car
         // The last entry GetCarInfos returns for this car is the upgrade cap. The *Max flags
         // compare against its level, and MaxSpeed, MaxBrake, MaxFuel and MaxAcc look it up.
         level = GameDataGet.Instance.GetCarInfos(id).Count - 1;
-        price = (int)carInfo.price;
+        price = carInfo.price;
         unLockType = carInfo.unLockType;
 
         // Cars with no saved key read as locked, so on a fresh profile every car is locked until

@@ -10,13 +10,13 @@ public class GameContext : MonoBehaviour
     {
         // A second GameContext, for example from a reloaded scene, destroys itself, so the
         // managers below are built only once.
-        if ((bool) GameContext.gameContext)
+        if (GameContext.gameContext)
         {
-            Object.Destroy((Object) this.gameObject);
+            Object.Destroy(this.gameObject);
         }
         else
         {
-            Object.DontDestroyOnLoad((Object) this.gameObject);
+            Object.DontDestroyOnLoad(this.gameObject);
             // -1 is SleepTimeout.NeverSleep, which keeps the screen on during play.
             Screen.sleepTimeout = -1;
             Application.targetFrameRate = 40;

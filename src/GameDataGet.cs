@@ -20,14 +20,14 @@ public class GameDataGet
     private void InitCarInfo()
     {
         // Loads only when the table is not already set. The getters call this again as a guard.
-        if (!((Object) this.carInfoSet == (Object) null))
+        if (this.carInfoSet != null)
             return;
         this.carInfoSet = Resources.Load("CarInfoConfigSheetSerializableSet") as CarInfoConfigSheetSerializableSet;
     }
 
     private void InitMapInfo()
     {
-        if (!((Object) this.mapInfoSet == (Object) null))
+        if (this.mapInfoSet != null)
             return;
         this.mapInfoSet = Resources.Load("MapInfoConfigSheetSerializableSet") as MapInfoConfigSheetSerializableSet;
     }

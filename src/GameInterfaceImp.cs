@@ -8,11 +8,11 @@ public class GameInterfaceImp : GameInterface
 
     /// <summary>
     /// Always grants a fixed 5000 coins and ignores the coins argument; nothing happens unless
-    /// freeGt is zero.
+    /// freeGt is FreeCoins.
     /// </summary>
     public override void AddCoins(int coins)
     {
-        if ((int)GameMgr.Instance.freeGt == 0)
+        if (GameMgr.Instance.freeGt == FreeGetType.FreeCoins)
         {
             // In the garage, the tip and both coin labels are refreshed too. Elsewhere the coins
             // are only added.

@@ -127,7 +127,7 @@ public class SocialAndroid : MonoBehaviour
         switch (tmptype)
         {
             case 1:
-                DoPostScore((int)tmpscore, "YOUR_LEADERBOARD_ID");
+                DoPostScore(tmpscore, "YOUR_LEADERBOARD_ID");
                 break;
         }
     }

@@ -14,7 +14,7 @@ public class SoundManager : MonoBehaviour
     {
         // Only the first instance sets itself up. A later duplicate returns here and never creates
         // its own audio sources.
-        if ((Object) SoundManager.Instance != (Object) null)
+        if (SoundManager.Instance != null)
             return;
         SoundManager.Instance = this;
         this.musicAudioCSource = this.gameObject.AddComponent<AudioSource>();
@@ -49,13 +49,13 @@ public class SoundManager : MonoBehaviour
         if (this.Mute)
             return;
         AudioClip audioClip = ResManager.Instance.LoadPrefab(this.ResDir + name) as AudioClip;
-        if ((Object) audioClip != (Object) null)
+        if (audioClip != null)
         {
             this.btnAudioSource.clip = audioClip;
             this.btnAudioSource.Play();
         }
         else
-            Debug.LogError((object) "path!");
+            Debug.LogError("path!");
     }
 
     /// <summary>
@@ -67,10 +67,10 @@ public class SoundManager : MonoBehaviour
         if (this.Mute)
             return;
         AudioClip audioClip = ResManager.Instance.LoadPrefab(this.ResDir + name) as AudioClip;
-        if ((Object) audioClip != (Object) null)
+        if (audioClip != null)
             AudioSource.PlayClipAtPoint(audioClip, pos);
         else
-            Debug.LogError((object) "path!");
+            Debug.LogError("path!");
     }
 
     public void PlayLoopAuido(string name)
@@ -78,14 +78,14 @@ public class SoundManager : MonoBehaviour
         if (this.Mute)
             return;
         AudioClip audioClip = ResManager.Instance.LoadPrefab(this.ResDir + name) as AudioClip;
-        if ((Object) audioClip != (Object) null)
+        if (audioClip != null)
         {
             this.loopAudioSource.loop = true;
             this.loopAudioSource.clip = audioClip;
             this.loopAudioSource.Play();
         }
         else
-            Debug.LogError((object) "路径存在错误");
+            Debug.LogError("路径存在错误");
     }
 
     public void StopLoopAudio()
@@ -134,10 +134,10 @@ public class SoundManager : MonoBehaviour
         // The clip is assigned even while muted. If loading fails, the previous clip stays in
         // place.
         AudioClip audioClip = ResManager.Instance.LoadPrefab(this.ResDir + name) as AudioClip;
-        if ((Object) audioClip != (Object) null)
+        if (audioClip != null)
             this.musicAudioCSource.clip = audioClip;
         else
-            Debug.LogError((object) "path!");
+            Debug.LogError("path!");
         if (this.Mute)
             return;
         this.musicAudioCSource.Play();
@@ -145,7 +145,7 @@ public class SoundManager : MonoBehaviour
 
     public void StopBGM()
     {
-        this.musicAudioCSource.clip = (AudioClip) null;
+        this.musicAudioCSource.clip = null;
         this.musicAudioCSource.Stop();
     }
 
@@ -155,7 +155,7 @@ public class SoundManager : MonoBehaviour
     /// </summary>
     public void PlayBGM()
     {
-        if (!(bool) this.musicAudioCSource.clip)
+        if (!this.musicAudioCSource.clip)
             return;
         if (!this.Mute)
             this.musicAudioCSource.Play();
