@@ -17,8 +17,8 @@ public class GameContext : MonoBehaviour
         else
         {
             Object.DontDestroyOnLoad(this.gameObject);
-            // -1 is SleepTimeout.NeverSleep, which keeps the screen on during play.
-            Screen.sleepTimeout = -1;
+            // Keeps the screen on during play.
+            Screen.sleepTimeout = SleepTimeout.NeverSleep;
             Application.targetFrameRate = 40;
             GameContext.gameContext = this;
             AppManager.SetPackage("com.overtake.racing.tarffic.car.sun");
