@@ -341,8 +341,7 @@ public class CarsViewPresenter : PanelBase<CarsViewPresenter>
         // The old instance must be destroyed first, or each switch would leave a car behind under
         // CarPos.
         DestroyCar();
-        GameObject go = Instantiate(GameContext.gameContext.prefabs[id].gameObject);
-        CurrCarObj = go;
+        CurrCarObj = Instantiate(GameContext.gameContext.prefabs[id].gameObject);
         // The prefab carries an AudioListener. It is turned off here, and GetComponent would throw
         // if the prefab had none.
         CurrCarObj.GetComponent<AudioListener>().enabled = false;

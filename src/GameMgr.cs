@@ -847,11 +847,10 @@ public class GameMgr
         {
             // Experience is 10 per whole 1000 units of distance. A distance of 2350 gives 20, and
             // anything under 1000 gives nothing.
-            int a = (int)(distance * 0.001f);
-            int b = a * 10;
-            if (b != 0)
+            int exp = (int)(distance * 0.001f) * 10;
+            if (exp != 0)
             {
-                PlayerManager.Instance.player.CurrentExp+=b;
+                PlayerManager.Instance.player.CurrentExp+=exp;
 
                 UpPlayerLevel();
             }
@@ -875,11 +874,10 @@ public class GameMgr
         }
         else if (MapManager.Instance.currentMap.gameMode == GameMode.TIME)
         {
-            int a = (int)(distance * 0.001f);
-            int b = a * 10;
-            if (b != 0)
+            int exp = (int)(distance * 0.001f) * 10;
+            if (exp != 0)
             {
-                PlayerManager.Instance.player.CurrentExp+=b;
+                PlayerManager.Instance.player.CurrentExp+=exp;
 
                 UpPlayerLevel();
             }
@@ -968,11 +966,10 @@ public class GameMgr
 
         if (MapManager.Instance.currentMap.gameMode == GameMode.TIME)
         {
-            int a = (int)(distance * 0.001f);
-            int b = a * 10;
-            if (b != 0)
+            int exp = (int)(distance * 0.001f) * 10;
+            if (exp != 0)
             {
-                PlayerManager.Instance.player.CurrentExp+= b;
+                PlayerManager.Instance.player.CurrentExp+= exp;
                 UpPlayerLevel();
             }
 

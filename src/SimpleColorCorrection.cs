@@ -73,8 +73,6 @@ public class SimpleColorCorrection : MonoBehaviour
         while (remapValue <= 1.0f)
         {
             float rCh = Mathf.Clamp(remapValue, 0.0f, 1.0f);
-            float gCh = Mathf.Clamp(remapValue, 0.0f, 1.0f);
-            float bCh = Mathf.Clamp(remapValue, 0.0f, 1.0f);
 
 			zeroColor.r = zeroColor.g = zeroColor.b = rCh; 
 
@@ -115,17 +113,12 @@ public class SimpleColorCorrection : MonoBehaviour
 			updateTexturesOnStartup = false;
 		}
 
-        RenderTexture renderTarget2Use;
-
-        renderTarget2Use = destination; 
-      
-
         ccMaterial.SetTexture("_RgbTex", rgbChannelTex);
 
 
         ccMaterial.SetFloat("_Saturation", saturation);
 
-        Graphics.Blit(source, renderTarget2Use, ccMaterial);
+        Graphics.Blit(source, destination, ccMaterial);
         
     }
 

@@ -20,7 +20,7 @@ public class SpawnTime : MonoBehaviour
     {
         // A single bonus instance is reused, so a new one appears only after the previous one has
         // been hidden.
-        go = Instantiate(addTime) as GameObject;
+        go = Instantiate(addTime);
         go.SetActive(false);
 
         roadWay = RoadSetting.Instance.roadWay;

@@ -54,12 +54,10 @@ public class ViewMono : MonoBehaviour {
                 if (ButtonDict.ContainsKey(b.name)) {
                     Debug.LogError(" Button has key");
                 }
-                // Copied into a local so each lambda refers to its own button.
-                Button but = b;
                 b.onClick.AddListener(() => {
-                    HandButton(but.gameObject);
+                    HandButton(b.gameObject);
                 });
-                ButtonDict[b.name] = but;
+                ButtonDict[b.name] = b;
             }
         }
     }
@@ -69,8 +67,7 @@ public class ViewMono : MonoBehaviour {
     /// </summary>
     protected virtual Button GetButton(string key) {
         if (ButtonDict.ContainsKey(key)) {
-            var b = ButtonDict[key];
-            return b;
+            return ButtonDict[key];
         }
         return null;
     }
