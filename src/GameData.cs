@@ -1,4 +1,3 @@
-/// <summary>
 //游戏数据
 public class GameData
 {

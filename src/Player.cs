@@ -14,22 +14,16 @@ public class Player
     public const string STR_TICKETS = "STR_TICKETS";
     public const string STR_EXP = "STR_EXP";
 
-    /// <summary>
     //当前日期
     public const string STR_YEAR = "STR_YEAR";
-    /// <summary>
     //当前日期
     public const string STR_MOU = "STR_MOU";
-    /// <summary>
     //当前日期
     public const string STR_DAY = "STR_DAY";
-    /// <summary>
     //当前时间
     public const string STR_HOU = "STR_HOU";
-    /// <summary>
     //当前时间
     public const string STR_MIN = "STR_MIN";
-    /// <summary>
     //当前时间
     public const string STR_SCE = "STR_SCE";
 
@@ -50,22 +44,16 @@ public class Player
     private float endLessOneScore, endLessTwoScore, timeOneScore, timeTwoScore;
     private int coins;
     private int tickets;
-    /// <summary>
     //当前日期
     private int year;
-    /// <summary>
     //当前日期
     private int month;
-    /// <summary>
     //当前日期
     private int day;
-    /// <summary>
     //当前时间
     private int hour;
-    /// <summary>
     //当前时间
     private int minute;
-    /// <summary>
     //当前时间
     private int second;
     #endregion
@@ -196,7 +184,6 @@ public class Player
     }
 
 
-    /// <summary>
     //是否移除广告
     public bool RemoveAds
     {
@@ -208,7 +195,6 @@ public class Player
         }
     }
 
-    /// <summary>
     //门票
     public int Tickets
     {
@@ -221,7 +207,6 @@ public class Player
         }
     }
 
-    /// <summary>
     //当前日期
     public int Year
     {
@@ -236,7 +221,6 @@ public class Player
             PlayerPrefs.SetInt(STR_YEAR, year);
         }
     }
-    /// <summary>
     //当前日期
     public int Month
     {
@@ -251,7 +235,6 @@ public class Player
             PlayerPrefs.SetInt(STR_MOU, month);
         }
     }
-    /// <summary>
     //当前日期
     public int Day
     {
@@ -266,7 +249,6 @@ public class Player
             PlayerPrefs.SetInt(STR_DAY, day);
         }
     }
-    /// <summary>
     //当前时间
     public int Hour
     {
@@ -280,7 +262,6 @@ public class Player
             PlayerPrefs.SetInt(STR_HOU, hour);
         }
     }
-    /// <summary>
     //当前时间
     public int Minute
     {
@@ -295,7 +276,6 @@ public class Player
             PlayerPrefs.SetInt(STR_MIN, minute);
         }
     }
-    /// <summary>
     //当前时间
     public int Second
     {
@@ -366,7 +346,6 @@ public class Player
             PlayerPrefs.SetFloat(STR_TIME_TWO_SCORE, value);
         }
     }
-    /// <summary>
     //玩家现有金币
     public int Coins
     {
