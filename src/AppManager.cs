@@ -54,7 +54,7 @@ public static class AppManager
     /// <summary>
     /// A rewarded video; once it was watched the registered GameInterface is paid.
     /// </summary>
-    public static void GetFreeCoint()
+    public static void GetFreeCoins()
     {
         AdsBehaviour.Instance.showRewardVideo(watched =>
         {

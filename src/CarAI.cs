@@ -86,7 +86,7 @@ public class CarAI : AI {
 			MoveVertical ();
 			break;
 		case AIType.Chanage:
-			MoveChanage ();
+			MoveChange ();
 			break;
 		}
 		// Rays run every 0.2 seconds; the speed flags they set keep acting in between.
@@ -143,7 +143,7 @@ public class CarAI : AI {
 	/// <summary>
 	/// 变换车道行走方式
 	/// </summary>
-	void MoveChanage(){
+	void MoveChange(){
 		timer += Time.deltaTime; 
 		if (timer >= restimer) {
 			change = true;

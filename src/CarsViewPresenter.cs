@@ -238,7 +238,7 @@ public class CarsViewPresenter : PanelBase<CarsViewPresenter>
     {
         SoundManager.Instance.PlayAudio("click");
         GameMgr.Instance.freeGt = FreeGetType.FreeCoins;
-        AppManager.GetFreeCoint();
+        AppManager.GetFreeCoins();
     }
     private void OnApplyColorClick()
     {
@@ -261,7 +261,7 @@ public class CarsViewPresenter : PanelBase<CarsViewPresenter>
     {
         SoundManager.Instance.PlayAudio("click");
         imgUpContainer.gameObject.SetActive(false);
-        PanelBase<SetViewPresenter>.Instance.ShowSeting();
+        PanelBase<SetViewPresenter>.Instance.ShowSetting();
     }
 
 

@@ -63,13 +63,13 @@ public class GameInfoViewPresenter : PanelBase<GameInfoViewPresenter>
             // The position is reset before the tween so a popup started again mid-animation still
             // rises the full 200 units over 1 second.
             txtPassScoreRight.rectTransform.position = txtPassScoreRightPos;
-            UIAnimation.Instance.TransfromPosition(txtPassScoreRight.rectTransform, txtPassScoreRightPos, new Vector3(txtPassScoreRightPos.x, txtPassScoreRightPos.y + 200, txtPassScoreRightPos.z), 1, 0);
+            UIAnimation.Instance.TransformPosition(txtPassScoreRight.rectTransform, txtPassScoreRightPos, new Vector3(txtPassScoreRightPos.x, txtPassScoreRightPos.y + 200, txtPassScoreRightPos.z), 1, 0);
         }
         else
         {
             txtPassScoreLeft.gameObject.SetActive(true);
             txtPassScoreLeft.rectTransform.position = txtPassScoreLeftPos;
-            UIAnimation.Instance.TransfromPosition(txtPassScoreLeft.rectTransform, txtPassScoreLeftPos, new Vector3(txtPassScoreLeftPos.x, txtPassScoreLeftPos.y + 200, txtPassScoreLeftPos.z), 1, 0);
+            UIAnimation.Instance.TransformPosition(txtPassScoreLeft.rectTransform, txtPassScoreLeftPos, new Vector3(txtPassScoreLeftPos.x, txtPassScoreLeftPos.y + 200, txtPassScoreLeftPos.z), 1, 0);
         }
 
 
@@ -94,7 +94,7 @@ public class GameInfoViewPresenter : PanelBase<GameInfoViewPresenter>
     {
         txtMiss.text = num.ToString();
     }
-    public void ShowTimeOrDisantce(bool b)
+    public void ShowTimeOrDistance(bool b)
     {
         imgTime.gameObject.SetActive(b);
     }
@@ -149,7 +149,7 @@ public class GameInfoViewPresenter : PanelBase<GameInfoViewPresenter>
             txtBlue.text = blue.ToString();
         }
     }
-    public void BreforTen(bool b)
+    public void BeforeTen(bool b)
     {
         if (b)
         {
@@ -180,18 +180,18 @@ public class GameInfoViewPresenter : PanelBase<GameInfoViewPresenter>
         {
             case 0:
                 imgGetProp.color = Color.yellow;
-                UIAnimation.Instance.TransfromPosition(imgGetProp.rectTransform, propPos, txtYellow.transform.parent.position, 0.3f, 0f);
-                UIAnimation.Instance.TransfromScale(imgGetProp.rectTransform, propScale, txtYellow.transform.parent.localScale, 0.3f, 0f);
+                UIAnimation.Instance.TransformPosition(imgGetProp.rectTransform, propPos, txtYellow.transform.parent.position, 0.3f, 0f);
+                UIAnimation.Instance.TransformScale(imgGetProp.rectTransform, propScale, txtYellow.transform.parent.localScale, 0.3f, 0f);
                 break;
             case 1:
                 imgGetProp.color = Color.green;
-                UIAnimation.Instance.TransfromPosition(imgGetProp.rectTransform, propPos, txtGreen.transform.parent.position, 0.3f, 0f);
-                UIAnimation.Instance.TransfromScale(imgGetProp.rectTransform, propScale, txtGreen.transform.parent.localScale, 0.3f, 0f);
+                UIAnimation.Instance.TransformPosition(imgGetProp.rectTransform, propPos, txtGreen.transform.parent.position, 0.3f, 0f);
+                UIAnimation.Instance.TransformScale(imgGetProp.rectTransform, propScale, txtGreen.transform.parent.localScale, 0.3f, 0f);
                 break;
             case 2:
                 imgGetProp.color = Color.blue;
-                UIAnimation.Instance.TransfromPosition(imgGetProp.rectTransform, propPos, txtBlue.transform.parent.position, 0.3f, 0f);
-                UIAnimation.Instance.TransfromScale(imgGetProp.rectTransform, propScale, txtBlue.transform.parent.localScale, 0.3f, 0f);
+                UIAnimation.Instance.TransformPosition(imgGetProp.rectTransform, propPos, txtBlue.transform.parent.position, 0.3f, 0f);
+                UIAnimation.Instance.TransformScale(imgGetProp.rectTransform, propScale, txtBlue.transform.parent.localScale, 0.3f, 0f);
                 break;
         }
     }

@@ -93,7 +93,7 @@ public class GameMgr
         lineCarControl.collider.isTrigger = false;
 
         passTime = MapManager.Instance.currentMap.passTime;
-        breforeTen = true;
+        beforeTen = true;
         // timer starts at 1, so the first countdown tick comes one second into the run.
         timer = 1;
         score = 0;
@@ -282,7 +282,7 @@ public class GameMgr
         lineCarControl.collider.isTrigger = false;
 
         passTime = MapManager.Instance.currentMap.passTime;
-        breforeTen = true;
+        beforeTen = true;
         timer = 1;
         score = 0;
         coins = 0;
@@ -366,7 +366,7 @@ public class GameMgr
     }
 
     public int passTime;
-    public bool breforeTen = true;
+    public bool beforeTen = true;
 
     /// <summary>
     /// 更新计时器
@@ -389,17 +389,17 @@ public class GameMgr
                 // drift with frame time.
                 timer++;
                 GameInfoViewPresenter.Instance.UpdateTime(passTime);
-                // breforeTen makes the ten-second warning fire once per run, and only CAREER
+                // beforeTen makes the ten-second warning fire once per run, and only CAREER
                 // plays it.
-                if (passTime <= 10 && breforeTen)
+                if (passTime <= 10 && beforeTen)
                 {
-                    breforeTen = false;
+                    beforeTen = false;
                     if (MapManager.Instance.currentMap.gameMode == GameMode.CAREER)
                     {
                         GamePlay.Instance.countDown.Play();
                         if (!GameInfoViewPresenter.Instance.cs.enabled)
                         {
-                            GameInfoViewPresenter.Instance.BreforTen(true);
+                            GameInfoViewPresenter.Instance.BeforeTen(true);
                         }
                     }
                 }
@@ -467,7 +467,7 @@ public class GameMgr
     /// <summary>
     /// Clears over and restores the car body offset, physics and collider so the run can go on.
     /// </summary>
-    public void CotinueGame()
+    public void ContinueGame()
     {
         GamePlay.Instance.gameObject.SetActive(true);
         over = false;
@@ -751,7 +751,7 @@ public class GameMgr
         GameInfoViewPresenter.Instance.HidePanel();
 
         // Coins are totalled with the map award before they are paid out.
-        CluConis(true);
+        CluCoins(true);
         PlayerManager.Instance.AddCoins(coins);
 
         if (!MapManager.Instance.currentMap.Complete)
@@ -840,7 +840,7 @@ public class GameMgr
             lineCarControl.simpleColorCorrection.StartUsing();
         }
         lineCarControl.lineCarAudio.source.enabled = false;
-        CluConis(false);
+        CluCoins(false);
         PlayerManager.Instance.AddCoins(coins);
 
         if (MapManager.Instance.currentMap.gameMode == GameMode.ENDLESS)
@@ -961,7 +961,7 @@ public class GameMgr
         }
 
         lineCarControl.lineCarAudio.source.enabled = false;
-        CluConis(false);
+        CluCoins(false);
         PlayerManager.Instance.AddCoins(coins);
 
         if (MapManager.Instance.currentMap.gameMode == GameMode.TIME)
@@ -1037,7 +1037,7 @@ public class GameMgr
     /// coins = misses*20 + distance/10 + whole high-speed seconds*10 + the award on a win. The cast
     /// applies before the multiply, so 5 misses, distance 2350 and 12.7 s give 100 + 235 + 120.
     /// </summary>
-    void CluConis(bool isWin)
+    void CluCoins(bool isWin)
     {
         missCoins = miss * 20;
         distanceCoins = (int)(distance * 0.1f);

@@ -53,24 +53,24 @@ public class LineCarAudio : MonoBehaviour
     /// Briefly dips volume by 0.25 for 0.1 s to mark an upshift; the same amount is added back, so
     /// overlapping runs still net to zero.
     /// </summary>
-    IEnumerator Chanage()
+    IEnumerator Change()
     {
         source.volume -= 0.25f;
         yield return ws;
         source.volume += 0.25f;
     }
 
-    public void OnGearChange(int gare, bool up)
+    public void OnGearChange(int gear, bool up)
     {
         // No dip when arriving in first gear or on a downshift.
-        if (up && gare != 1)
+        if (up && gear != 1)
         {
-            StartCoroutine(Chanage());
+            StartCoroutine(Change());
            
      
         }
         // Gears outside 1..5 keep the previous multiplier.
-        switch (gare)
+        switch (gear)
         {
             case 1:
                 pitchMultiplier = 0.6f;

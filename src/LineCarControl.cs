@@ -142,10 +142,10 @@ public class LineCarControl : MonoBehaviour
     //速度指针的参数
     private float speedPointerAngleZ;
     //档指针的参数
-    private float gearPoniterAngleZ;
+    private float gearPointerAngleZ;
     private float targetPointAngleZ;
     //档是否上升
-    bool geraUp;
+    bool gearUp;
     float timer;
 
 
@@ -469,11 +469,11 @@ public class LineCarControl : MonoBehaviour
 
         speedPointer.localEulerAngles = temp;
 
-        gearPoniterAngleZ = Mathf.Lerp(targetPointAngleZ, 131, 1 - m_GearFactor); ;
+        gearPointerAngleZ = Mathf.Lerp(targetPointAngleZ, 131, 1 - m_GearFactor); ;
         temp.x = gearPointer.transform.eulerAngles.x;
         temp.y = gearPointer.transform.eulerAngles.y;
 
-        temp.z = gearPoniterAngleZ;
+        temp.z = gearPointerAngleZ;
 
 
         gearPointer.transform.rotation = Quaternion.Euler(temp);
@@ -510,7 +510,7 @@ public class LineCarControl : MonoBehaviour
     public void GearChange()
     {
 
-        lineCarAudio.OnGearChange(m_GearNum, geraUp);
+        lineCarAudio.OnGearChange(m_GearNum, gearUp);
 
         PanelBase<GameInfoViewPresenter>.Instance.txtCurrentGear.text = m_GearNum.ToString();
 
@@ -590,7 +590,7 @@ public class LineCarControl : MonoBehaviour
                 GearChange();
                 return;
             }
-            geraUp = false;
+            gearUp = false;
             handAniController.ChangeGear();
             changeGear = true;
 
@@ -603,7 +603,7 @@ public class LineCarControl : MonoBehaviour
             {
                 return;
             }
-            geraUp = true;
+            gearUp = true;
             handAniController.ChangeGear();
             changeGear = true;
 
@@ -758,7 +758,7 @@ public class LineCarControl : MonoBehaviour
         // Scraping sound loops until OnCollisionExit with the wall.
         if (col.gameObject.CompareTag("Wall") && !GameMgr.Instance.over)
         {
-            SoundManager.Instance.PlayLoopAuido("Moca");
+            SoundManager.Instance.PlayLoopAudio("Moca");
 
             
         }
@@ -815,7 +815,7 @@ public class LineCarControl : MonoBehaviour
         leftSkid.enabled = true;
         rightSkid.enabled = true;
 
-        leftSkid.StopAuido();
+        leftSkid.StopAudio();
 
 
 
@@ -861,7 +861,7 @@ public class LineCarControl : MonoBehaviour
             //关闭摩擦
             leftSkid.skiding = false;
             rightSkid.skiding = false;
-            leftSkid.StopAuido();
+            leftSkid.StopAudio();
         }
     }
 
@@ -889,7 +889,7 @@ public class LineCarControl : MonoBehaviour
                     //什么都没做关闭
                     leftSkid.skiding = false;
                     rightSkid.skiding = false;
-                    leftSkid.StopAuido();
+                    leftSkid.StopAudio();
                 }
             }
         }

@@ -38,7 +38,7 @@ public class LineWheel : MonoBehaviour {
 
   }
 
-  public void StopAuido()
+  public void StopAudio()
   {
     if (skidmarks.audio.isPlaying)
     {

@@ -31,7 +31,7 @@ public class MapViewPresenter : PanelBase<MapViewPresenter>
 
     public Sprite currentMap;
 
-    List<MapSelected> mepselecteds = new List<MapSelected>();
+    List<MapSelected> mapSelecteds = new List<MapSelected>();
 
     public RectTransform mapContatiner;
     public MapSelected mapselected;
@@ -39,7 +39,7 @@ public class MapViewPresenter : PanelBase<MapViewPresenter>
 
     public GameObject carContatiner;
 
-    bool isFristSet = true;
+    bool isFirstSet = true;
 
     #region 地图选择界面
     public Button btnBack;
@@ -192,7 +192,7 @@ public class MapViewPresenter : PanelBase<MapViewPresenter>
         if ((GameMode)i == GameMode.CAREER)
         {
             MapManager.Instance.InitIndex();
-            isFristSet = true;
+            isFirstSet = true;
             ShowMap(MapManager.Instance.currentMap);
         }
         else
@@ -373,7 +373,7 @@ public class MapViewPresenter : PanelBase<MapViewPresenter>
     {
         SoundManager.Instance.PlayAudio("click");
         GameMgr.Instance.freeGt = FreeGetType.FreeCoins;
-        AppManager.GetFreeCoint();
+        AppManager.GetFreeCoins();
     }
 
 
@@ -407,7 +407,7 @@ public class MapViewPresenter : PanelBase<MapViewPresenter>
         for (int i = 0; i < MapManager.Instance.mapList.Count; i++)
         {
             MapSelected Ms = Instantiate<MapSelected>(mapselected, mapContatiner);
-            mepselecteds.Add(Ms);
+            mapSelecteds.Add(Ms);
             Ms.Init(MapManager.Instance.mapList[i], sceneSprite, SelectedMap);
         }
 
@@ -455,13 +455,13 @@ public class MapViewPresenter : PanelBase<MapViewPresenter>
         imgType.gameObject.SetActive(true);
 
         // The highlight is reparented onto the entry for the current map and then zeroed locally,
-        // so it sits centred on that entry. mepselecteds is filled in Start, so this needs Start
+        // so it sits centred on that entry. mapSelecteds is filled in Start, so this needs Start
         // to have run first.
-        imgSelected.gameObject.transform.parent = mepselecteds[currentMap.Id].transform;
+        imgSelected.gameObject.transform.parent = mapSelecteds[currentMap.Id].transform;
         imgSelected.gameObject.transform.localPosition = Vector3.zero;
         // The container is scrolled to the selection only the first time and when CAREER is
         // chosen. Other selections move the highlight but leave the scroll position alone.
-        if (isFristSet)
+        if (isFirstSet)
         {
             StartCoroutine(SetMapContainerPos());
         }
@@ -476,7 +476,7 @@ public class MapViewPresenter : PanelBase<MapViewPresenter>
         // by this amount so the selected map lines up with the panel root.
         float dis = UIGameObject.transform.position.y - imgSelected.gameObject.transform.parent.transform.position.y;
         mapContatiner.transform.position = mapContatiner.transform.position + new Vector3(0, dis, 0);
-        isFristSet = false;
+        isFirstSet = false;
     }
     private void SelectedMap(int i)
     {
@@ -740,12 +740,12 @@ public class MapViewPresenter : PanelBase<MapViewPresenter>
     }
 
 
-    public void ShowSelectByMode(bool onewayLocekd, bool twowayLocked, float score, int OneWaylevel, int TwoWayLevel, Map current)
+    public void ShowSelectByMode(bool onewayLocked, bool twowayLocked, float score, int OneWaylevel, int TwoWayLevel, Map current)
     {
         // This is the default: Next is enabled when at least one direction is unlocked. The
         // switches below then override it, with CAREER always allowed and GameWay.No blocking
         // every other mode.
-        btnNext.interactable = !onewayLocekd || !twowayLocked;
+        btnNext.interactable = !onewayLocked || !twowayLocked;
 
         imgWaySelect.gameObject.SetActive(false);
         imgWeather.gameObject.SetActive(false);
@@ -786,7 +786,7 @@ public class MapViewPresenter : PanelBase<MapViewPresenter>
         switch (current.gameWay)
         {
             case GameWay.One:
-                if (!onewayLocekd)
+                if (!onewayLocked)
                 {
                     // CAREER never shows the direction marker, but the type image and text are
                     // still updated from gameWay.
@@ -837,7 +837,7 @@ public class MapViewPresenter : PanelBase<MapViewPresenter>
 
         // The locked overlay sits over each road button whose direction is still locked for this
         // mode, and its label shows the level value from GameData.
-        btnOneWayLocked.gameObject.SetActive(onewayLocekd);
+        btnOneWayLocked.gameObject.SetActive(onewayLocked);
         btnTwoWayLocked.gameObject.SetActive(twowayLocked);
         txtOneWayLocked.text = OneWaylevel.ToString();
         txtTwoWayLocked.text = TwoWayLevel.ToString();

@@ -122,13 +122,13 @@ public class MenuViewPresenter : PanelBase<MenuViewPresenter>
     private void OnBtnSetClick()
     {
         SoundManager.Instance.PlayAudio("click");
-        PanelBase<SetViewPresenter>.Instance.ShowSeting();
+        PanelBase<SetViewPresenter>.Instance.ShowSetting();
     }
 
     private void OnBtnFreeCoinsClick()
     {
         SoundManager.Instance.PlayAudio("click");
         GameMgr.Instance.freeGt = FreeGetType.FreeCoins;
-        AppManager.GetFreeCoint();
+        AppManager.GetFreeCoins();
     }
 }

@@ -123,7 +123,7 @@ public class OverViewPresenter : PanelBase<OverViewPresenter>
     private void OnBtnFreeClick()
     {
         GameMgr.Instance.freeGt = FreeGetType.FreeCoins;
-        AppManager.GetFreeCoint();
+        AppManager.GetFreeCoins();
     }
     private void OnBtnNextClick()
     {
@@ -202,7 +202,7 @@ public class OverViewPresenter : PanelBase<OverViewPresenter>
     }
 
     /// <summary>
-    /// txtOver is shown here and hidden again by ShowFinish or ShowFial.
+    /// txtOver is shown here and hidden again by ShowFinish or ShowFail.
     /// </summary>
     public void Show(bool isWin, bool isTimeOver)
     {
@@ -216,7 +216,7 @@ public class OverViewPresenter : PanelBase<OverViewPresenter>
         else
         {
             txtOver.text = "FAIL";
-            StartCoroutine(ShowFial(isTimeOver));
+            StartCoroutine(ShowFail(isTimeOver));
         }
         SoundManager.Instance.StopBGM();
     }
@@ -240,7 +240,7 @@ public class OverViewPresenter : PanelBase<OverViewPresenter>
     /// On time-over, the results and animation follow a second later. On a crash, imgCrashed is
     /// shown with no animation until btnCancelClick hides it and runs CluAni(false).
     /// </summary>
-    private IEnumerator ShowFial(bool isTimeOver)
+    private IEnumerator ShowFail(bool isTimeOver)
     {
         txtTitle.text = "FAILED";
         txtTitle.color = Color.red;
@@ -293,15 +293,15 @@ public class OverViewPresenter : PanelBase<OverViewPresenter>
         // Five 0.2 s steps, the 0.2 s before the coin count and its 0.5 s make 1.7 s before the
         // buttons re-enable.
         yield return new WaitForSeconds(0.2f);
-        UIAnimation.Instance.TransfromPosition(imgDis.rectTransform, imgDis.rectTransform.position, imgDisPos, 0.3f, 0);
+        UIAnimation.Instance.TransformPosition(imgDis.rectTransform, imgDis.rectTransform.position, imgDisPos, 0.3f, 0);
         yield return new WaitForSeconds(0.2f);
-        UIAnimation.Instance.TransfromPosition(imgMiss.rectTransform, imgMiss.rectTransform.position, imgMissPos, 0.3f, 0);
+        UIAnimation.Instance.TransformPosition(imgMiss.rectTransform, imgMiss.rectTransform.position, imgMissPos, 0.3f, 0);
         yield return new WaitForSeconds(0.2f);
-        UIAnimation.Instance.TransfromPosition(imgHighSpeed.rectTransform, imgHighSpeed.rectTransform.position, imgHighSpeedPos, 0.3f, 0);
+        UIAnimation.Instance.TransformPosition(imgHighSpeed.rectTransform, imgHighSpeed.rectTransform.position, imgHighSpeedPos, 0.3f, 0);
         yield return new WaitForSeconds(0.2f);
-        UIAnimation.Instance.TransfromPosition(imgAward.rectTransform, imgAward.rectTransform.position, imgAwardPos, 0.3f, 0);
+        UIAnimation.Instance.TransformPosition(imgAward.rectTransform, imgAward.rectTransform.position, imgAwardPos, 0.3f, 0);
         yield return new WaitForSeconds(0.2f);
-        UIAnimation.Instance.TransfromPosition(imgTotalCoins.rectTransform, imgTotalCoins.rectTransform.position, imgTotalCoinsPos, 0.3f, 0);
+        UIAnimation.Instance.TransformPosition(imgTotalCoins.rectTransform, imgTotalCoins.rectTransform.position, imgTotalCoinsPos, 0.3f, 0);
         yield return new WaitForSeconds(0.2f);
         UIAnimation.Instance.TransFontNum(txtCoins, 0, coinsTemp, 0.5f, 0);
         yield return new WaitForSeconds(0.5f);

@@ -37,7 +37,7 @@ public class PoolManager : Single<PoolManager>
         return go;
     }
 
-    public void HideObjet(GameObject go)
+    public void HideObject(GameObject go)
     {
         if (go.activeSelf)
         {

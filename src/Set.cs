@@ -12,7 +12,7 @@ public class Set
     public const string STR_CAMERA = "STR_CAMERA";
 
 
-	public bool isFrist;
+	public bool isFirst;
 
 	
 	private bool mute;

@@ -72,7 +72,7 @@ public class SetViewPresenter : PanelBase<SetViewPresenter>
         UIGameObject.SetActive(false);
     }
 
-    public void ShowSeting()
+    public void ShowSetting()
     {
         UIGameObject.SetActive(true);
         UpdateSound(SetManager.Instance.SoundMute);

@@ -27,7 +27,7 @@ public class ShopViewPresenter : PanelBase<ShopViewPresenter> {
     {
         SoundManager.Instance.PlayAudio("click");
         GameMgr.Instance.freeGt = FreeGetType.FreeCoins;
-        AppManager.GetFreeCoint();
+        AppManager.GetFreeCoins();
     }
 
     private void OnBtnResumeClick()// back button

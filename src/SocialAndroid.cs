@@ -85,11 +85,11 @@ public class SocialAndroid : MonoBehaviour
     /// <summary>
     /// 解锁成就
     /// </summary>
-    /// <param name="gpdid"></param>
+    /// <param name="gpgid"></param>
     /// <param name="score"></param>
-    public void DoAchievementUnlock(string gpdid, float score)
+    public void DoAchievementUnlock(string gpgid, float score)
     {
-        Social.ReportProgress(gpdid, score, success =>
+        Social.ReportProgress(gpgid, score, success =>
         {
         });
     }

@@ -25,7 +25,7 @@ public class SoundManager : MonoBehaviour
         this.btnAudioSource.loop = false;
         this.btnAudioSource.playOnAwake = false;
         this.btnAudioSource.volume = 1f;
-        // Looping for this source is switched on by PlayLoopAuido and off again by StopLoopAudio.
+        // Looping for this source is switched on by PlayLoopAudio and off again by StopLoopAudio.
         this.loopAudioSource.loop = false;
         this.loopAudioSource.playOnAwake = false;
         this.loopAudioSource.volume = 1f;
@@ -73,7 +73,7 @@ public class SoundManager : MonoBehaviour
             Debug.LogError("path!");
     }
 
-    public void PlayLoopAuido(string name)
+    public void PlayLoopAudio(string name)
     {
         if (this.Mute)
             return;

@@ -15,7 +15,7 @@ public class TriggerHideCar : MonoBehaviour
 
 		if(col.tag=="Prop")
 		{
-            PoolManager.Instance.HideObjet(col.gameObject);
+            PoolManager.Instance.HideObject(col.gameObject);
 		}
         if (col.tag == "AddTime")
         {

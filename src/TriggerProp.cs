@@ -31,7 +31,7 @@ public class TriggerProp : MonoBehaviour
                 default:
                     break;
             }
-            PoolManager.Instance.HideObjet(this.gameObject);
+            PoolManager.Instance.HideObject(this.gameObject);
             // Checked after the counter changes, so the pickup that reaches the target counts
             // toward passing.
             GameMgr.Instance.CheckPass();

@@ -8,12 +8,12 @@ using UnityEngine.UI;
 /// </summary>
 public class UIAnimation : Single<UIAnimation>
 {
-    public void TransfromPosition(Transform target, Vector3 from, Vector3 to, float time, float delay)
+    public void TransformPosition(Transform target, Vector3 from, Vector3 to, float time, float delay)
     {
         Play(target, t => target.position = Vector3.Lerp(from, to, t), time, delay);
     }
 
-    public void TransfromScale(Transform target, Vector3 from, Vector3 to, float time, float delay)
+    public void TransformScale(Transform target, Vector3 from, Vector3 to, float time, float delay)
     {
         Play(target, t => target.localScale = Vector3.Lerp(from, to, t), time, delay);
     }
@@ -36,7 +36,7 @@ public class UIAnimation : Single<UIAnimation>
     /// </summary>
     public void TipViewAni(RectTransform rect)
     {
-        TransfromScale(rect, Vector3.zero, Vector3.one, 0.2f, 0);
+        TransformScale(rect, Vector3.zero, Vector3.one, 0.2f, 0);
     }
 
     /// <summary>

@@ -66,7 +66,7 @@ public class UIGameStart : MonoBehaviour
     {
         if (MapManager.Instance.currentMap.gameMode == GameMode.CAREER)
         {
-            UIAnimation.Instance.TransfromPosition(mission, mission.position, missionGotoPos, 0.3f, 0f);            
+            UIAnimation.Instance.TransformPosition(mission, mission.position, missionGotoPos, 0.3f, 0f);            
             // These two waits add up to one second after the mission panel starts sliding in.
             yield return new WaitForSeconds(0.5f);
             yield return new WaitForSeconds(0.5f);
@@ -80,22 +80,22 @@ public class UIGameStart : MonoBehaviour
                     }
                     // The three images slide home one after another, 0.5 s apart, and the timer
                     // slides in after them.
-                    UIAnimation.Instance.TransfromPosition(imgs[0], imgs[0].transform.position, v[0], .5f, 0f);
+                    UIAnimation.Instance.TransformPosition(imgs[0], imgs[0].transform.position, v[0], .5f, 0f);
                     yield return new WaitForSeconds(.5f);
-                    UIAnimation.Instance.TransfromPosition(imgs[1], imgs[1].transform.position, v[1], .5f, 0f);
+                    UIAnimation.Instance.TransformPosition(imgs[1], imgs[1].transform.position, v[1], .5f, 0f);
                     yield return new WaitForSeconds(.5f);
-                    UIAnimation.Instance.TransfromPosition(imgs[2], imgs[2].transform.position, v[2], .5f, 0f);
+                    UIAnimation.Instance.TransformPosition(imgs[2], imgs[2].transform.position, v[2], .5f, 0f);
                     yield return new WaitForSeconds(.5f);
 
                     time.gameObject.SetActive(true);
-                    UIAnimation.Instance.TransfromPosition(time, time.position, timeGotoPos, .5f, 0f);
+                    UIAnimation.Instance.TransformPosition(time, time.position, timeGotoPos, .5f, 0f);
                     yield return new WaitForSeconds(.5f);
                     break;
                 case GameType.Distance:
                     keepYourEyes.gameObject.SetActive(true);
                     yield return new WaitForSeconds(.7f);
                     time.gameObject.SetActive(true);
-                    UIAnimation.Instance.TransfromPosition(time, time.position, timeGotoPos, .7f, 0f);
+                    UIAnimation.Instance.TransformPosition(time, time.position, timeGotoPos, .7f, 0f);
                     yield return new WaitForSeconds(.7f);
                     imgDisbg.gameObject.SetActive(true);
                     break;
@@ -154,7 +154,7 @@ public class UIGameStart : MonoBehaviour
                     yield return new WaitForSeconds(0.1f);
 
                     time.gameObject.SetActive(true);
-                    UIAnimation.Instance.TransfromPosition(time, time.position, timeGotoPos, .6f, 0f);
+                    UIAnimation.Instance.TransformPosition(time, time.position, timeGotoPos, .6f, 0f);
                     yield return new WaitForSeconds(.6f);
                     txtovertakes.gameObject.SetActive(true);
                     break;
