@@ -177,7 +177,7 @@ public class Car
         get { return GameDataGet.Instance.GetCarInfoAcc(id, accLevel + 1).price; }
     }
 
-    public CoinDiamond NextAccCoinsOrPrice
+    public CoinDiamond NextAccCoinsOrDiamond
     {
         get { return GameDataGet.Instance.GetCarInfoAcc(id, accLevel + 1).coinDiamond; }
     }

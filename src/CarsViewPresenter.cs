@@ -607,7 +607,7 @@ public class CarsViewPresenter : PanelBase<CarsViewPresenter>
             SoundManager.Instance.PlayAudio("click");
             return;
         }
-        CoinDiamond priceType = CarManager.Instance.currentCar.NextAccCoinsOrPrice;
+        CoinDiamond priceType = CarManager.Instance.currentCar.NextAccCoinsOrDiamond;
         switch (priceType)
         {
             case CoinDiamond.None:

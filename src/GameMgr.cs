@@ -229,11 +229,11 @@ public class GameMgr
 
         // Distance is measured along z from the GamePlay object, not from the car's spawn point.
         distance = lineCarControl.transform.position.z - GamePlay.Instance.transform.position.z;
-        t1 += Time.deltaTime;
+        infoTimer += Time.deltaTime;
         // Speed, distance and score text are refreshed every 0.1 s instead of every frame.
-        if (t1 > 0.1f)
+        if (infoTimer > 0.1f)
         {
-            t1 = 0;
+            infoTimer = 0;
             GameInfoViewPresenter.Instance.UpdateInfo(lineCarControl.CurrentSpeed, lineCarControl.m_GearNum, distance);
             GameInfoViewPresenter.Instance.txtScore.text = ((int)score).ToString();
         }
@@ -637,7 +637,7 @@ public class GameMgr
 
     #region 计算分数
 
-    int f;
+    int scoreRate;
 
     /// <summary>
     /// Score grows per second by speed band: 0 below 60, 10 up to 100, 20 up to 150, 30 up to 200
@@ -648,30 +648,30 @@ public class GameMgr
         if (lineCarControl.CurrentSpeed < 60)
         {
             HideHighSpeedOnce();
-            f = 0;
+            scoreRate = 0;
         }
         else if (lineCarControl.CurrentSpeed >= 60 && lineCarControl.CurrentSpeed < 100)
         {
             HideHighSpeedOnce();
-            f = 10;
+            scoreRate = 10;
         }
         else if (lineCarControl.CurrentSpeed >= 100 && lineCarControl.CurrentSpeed < 150)
         {
             ShowHighSpeedOnce();
-            f = 20;
+            scoreRate = 20;
         }
         else if (lineCarControl.CurrentSpeed >= 150 && lineCarControl.CurrentSpeed < 200)
         {
             ShowHighSpeedOnce();
-            f = 30;
+            scoreRate = 30;
         }
         else if (lineCarControl.CurrentSpeed >= 200)
         {
             ShowHighSpeedOnce();
-            f = 50;
+            scoreRate = 50;
         }
 
-        score += Time.deltaTime * f;
+        score += Time.deltaTime * scoreRate;
     }
 
     public void HideHighSpeedOnce()
@@ -1024,10 +1024,10 @@ public class GameMgr
 
 
         OverViewPresenter.Instance.UIGameObject.SetActive(true);
-        GameContext.gameContext.StartCoroutine(ShowWinw());
+        GameContext.gameContext.StartCoroutine(ShowTimeOver());
     }
 
-    IEnumerator ShowWinw()
+    IEnumerator ShowTimeOver()
     {
         yield return new WaitForSeconds(1);
         OverViewPresenter.Instance.Show(false, true);
@@ -1076,7 +1076,7 @@ public class GameMgr
     }
 
     public int tgcount = 0;
-    private float t1 = 0;
+    private float infoTimer = 0;
     float fuelTime;
 
     public int missCoins;

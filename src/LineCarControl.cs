@@ -117,7 +117,7 @@ public class LineCarControl : MonoBehaviour
     int cameraspeedGear;
     private float targetAngleCameraX;
     private float targetAngleCameraXspeed;
-    float f;
+    float tiltWeight;
 
     //目标倾角
     Quaternion target;
@@ -367,10 +367,10 @@ public class LineCarControl : MonoBehaviour
         }
 
         // Tilt weight: any input or boost gives 1, coasting gives 0 so the body levels out.
-        f = accel + brake + full;
+        tiltWeight = accel + brake + full;
 
 
-        f = Mathf.Clamp(f, 0, 1);
+        tiltWeight = Mathf.Clamp(tiltWeight, 0, 1);
 
 
         // MaxSpeed is km/h and speed is m/s; 0.27778 is 1/3.6, e.g. MaxSpeed 180 caps speed at 50
@@ -407,7 +407,7 @@ public class LineCarControl : MonoBehaviour
       
 
         //计算车身歪斜(以下只是歪斜值的不同)
-        target = Quaternion.Euler(bodyRotationX * f, bodyRotationY * steer, bodyRotationZ * steer);
+        target = Quaternion.Euler(bodyRotationX * tiltWeight, bodyRotationY * steer, bodyRotationZ * steer);
 
         // Fixed 0.2 factor per call, so body tilt smoothing depends on frame rate.
         Body.rotation = Quaternion.Lerp(Body.rotation, target, 0.2f);

@@ -13,11 +13,11 @@ public class LoadImg : MonoBehaviour
     int mCur;
     bool loading;//是否开始加载
 
-    bool b;
+    bool startLoad;
     void Start()
     {
         imgload.fillAmount = 0;
-        b = true;
+        startLoad = true;
         this.GetComponent<Image>().sprite = mapSprite[MapManager.Instance.currentMap.sceneId];
     }
 
@@ -29,11 +29,11 @@ public class LoadImg : MonoBehaviour
 
         loading = true;
         // Cleared so the load starts only once.
-        b = false;
+        startLoad = false;
     }
     void Update()
     {
-        if (b)
+        if (startLoad)
         {
             Load();
         }

@@ -751,9 +751,9 @@ public class MapViewPresenter : PanelBase<MapViewPresenter>
         imgWeather.gameObject.SetActive(false);
         txtHighestScore.gameObject.SetActive(false);
 
-        // a indexes GameModeName and mirrors the GameMode cases. It also decides whether the road
-        // buttons appear, since they stay hidden for CAREER (a == 0).
-        int a = 0;
+        // modeIndex indexes GameModeName and mirrors the GameMode cases. It also decides whether
+        // the road buttons appear, since they stay hidden for CAREER (modeIndex == 0).
+        int modeIndex = 0;
         switch (current.gameMode)
         {
             case GameMode.CAREER:
@@ -761,24 +761,24 @@ public class MapViewPresenter : PanelBase<MapViewPresenter>
                 imgWaySelect.gameObject.SetActive(false);
                 imgType.gameObject.SetActive(false);
                 imgWeather.gameObject.SetActive(false);
-                a = 0;
+                modeIndex = 0;
                 btnNext.interactable = true;
                 break;
             case GameMode.ENDLESS:
                 imgModeSelect.transform.position = btnENDLESS.transform.position;
-                a = 1;
+                modeIndex = 1;
                 txtHighestScore.gameObject.SetActive(true);
                 txtHighestScore.text = ((int)score).ToString();
                 break;
             case GameMode.TIME:
                 imgModeSelect.transform.position = btnTIMETRIAL.transform.position;
-                a = 2;
+                modeIndex = 2;
                 txtHighestScore.gameObject.SetActive(true);
                 txtHighestScore.text = ((int)score).ToString();
                 break;
             case GameMode.FREE:
                 imgModeSelect.transform.position = btnFREERIDE.transform.position;
-                a = 3;
+                modeIndex = 3;
                 break;
             default:
                 break;
@@ -829,10 +829,10 @@ public class MapViewPresenter : PanelBase<MapViewPresenter>
         }
 
 
-        txtGameMode.text = GameModeName[a];
+        txtGameMode.text = GameModeName[modeIndex];
 
-        btnOneWay.gameObject.SetActive(a > 0);
-        btnTwoWay.gameObject.SetActive(a > 0);
+        btnOneWay.gameObject.SetActive(modeIndex > 0);
+        btnTwoWay.gameObject.SetActive(modeIndex > 0);
 
 
         // The locked overlay sits over each road button whose direction is still locked for this
