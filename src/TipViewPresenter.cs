@@ -2,9 +2,6 @@ using DG.Tweening;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
-using UnityEngine.SceneManagement;
-using UnityEngine.UI;
-using DG.Tweening;
 
 public class TipViewPresenter : MonoBehaviour
     {
