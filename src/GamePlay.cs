@@ -42,7 +42,7 @@ public class GamePlay : MonoBehaviour {
     GameMgr.Instance.over = false;
 
     // The current car's id must be a valid index into the prefab array.
-    GameObject go = Instantiate (GameContext.gameContext.prefabs[CarManager.Instance.currentCar.id].gameObject, this.transform.position, this.transform.rotation) as GameObject;
+    GameObject go = Instantiate (GameContext.gameContext.prefabs[CarManager.Instance.currentCar.id].gameObject, this.transform.position, this.transform.rotation);
     spawnParent.play = go;
 
     GameMgr.Instance.lineCarControl = go.GetComponent<LineCarControl>();

@@ -469,7 +469,7 @@ public class LineCarControl : MonoBehaviour
 
         speedPointer.localEulerAngles = temp;
 
-        gearPointerAngleZ = Mathf.Lerp(targetPointAngleZ, 131, 1 - m_GearFactor); ;
+        gearPointerAngleZ = Mathf.Lerp(targetPointAngleZ, 131, 1 - m_GearFactor);
         temp.x = gearPointer.transform.eulerAngles.x;
         temp.y = gearPointer.transform.eulerAngles.y;
 
